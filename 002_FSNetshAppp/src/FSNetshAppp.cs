@@ -137,6 +137,26 @@ namespace FSNetshAppp {
         }
 
         public static void calculate(string[] args) {
+            if (args.Length != 3) {
+                Console.WriteLine("calculating failed, args error: {0}.", string.Join(" ", args));
+                return;
+            }
+            // The network is the address AND the mask; an IPv6 mask is a prefix length, as the
+            // tool lists IPv6 masks.
+            byte[] network = IPAddress.Parse(args[1]).GetAddressBytes();
+            byte[] mask = new byte[network.Length];
+            if (isIpv4(args[1])) {
+                mask = IPAddress.Parse(args[2]).GetAddressBytes();
+            } else {
+                int prefix = int.Parse(args[2]);
+                for (int i = 0; i < mask.Length; i++) {
+                    mask[i] = (byte)(0xFF00 >> Math.Min(8, Math.Max(0, prefix - i * 8)));
+                }
+            }
+            for (int i = 0; i < network.Length; i++) {
+                network[i] &= mask[i];
+            }
+            Console.WriteLine("{{\"ip\": \"{0}\", \"mask\": \"{1}\", \"network\": \"{2}\"}}", args[1], args[2], new IPAddress(network));
         }
 
         public static void show(string[] args) {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Util;
+using FlatCtrl;
 
 namespace InstallFSP
 {
@@ -42,7 +42,7 @@ namespace InstallFSP
         private void Form1_Load(object sender, EventArgs e)
         {
             SetCopyRight(false);
-            Util.Util.ResetLog();
+            Util.ResetLog();
             GlobalData.LoadConfigData();
             //install package
             this.packageSelect1.DisplayId = 1001;
@@ -67,25 +67,25 @@ namespace InstallFSP
                 this.packageSelect1.EffectConfigData();
                 //auto install
 
-                if (Util.Util.SectionExists(GlobalData.sysConfigData,"windows"))
+                if (Util.SectionExists(GlobalData.sysConfigData,"windows"))
                 {
                     bool bAutoinstall = false;
                     // The "windows" section holds the unattended-install keys; it is also one of
                     // the sections SaveConfigData writes back.
                     ArrayList autoInstallItems = (ArrayList)GlobalData.sysConfigData["windows"];
-                    string strAutoInstall = Util.Util.GetValue(autoInstallItems, "auto_install", "");
+                    string strAutoInstall = Util.GetValue(autoInstallItems, "auto_install", "");
                     
                     if (strAutoInstall.ToLower() == "true")
                     {
                         bAutoinstall = true;
 
                         //language
-                        string strLanguage = Util.Util.GetValue(autoInstallItems, "language", "");
+                        string strLanguage = Util.GetValue(autoInstallItems, "language", "");
 
                         updateToolLanguage(strLanguage);
 
                         //confirm message 
-                        string strWariSec = Util.Util.GetValue(autoInstallItems, "wait_second", "10");
+                        string strWariSec = Util.GetValue(autoInstallItems, "wait_second", "10");
                         // A non-numeric wait_second throws here and aborts Form1_Load; zero or a
                         // negative value skips the confirmation and installs at once.
                         int waitSec = Convert.ToInt32(strWariSec);
@@ -107,12 +107,12 @@ namespace InstallFSP
 
                     if (bAutoinstall)
                     {
-                        Util.Util.WriteLog("Begin Auto deploy");
+                        Util.WriteLog("Begin Auto deploy");
                         timer1.Enabled = true;
                     }
 
                     //check fsp patch sign
-                    GlobalData.fspPatchFlag = Util.Util.isFspPatchSelect();
+                    GlobalData.fspPatchFlag = Util.isFspPatchSelect();
                 }
             }
 
@@ -143,7 +143,7 @@ namespace InstallFSP
                 GlobalData.useEnglish = true;
             }
 
-            Util.Util.WriteLog("language: " + language + ", GlobalData.useEnglish: "+ GlobalData.useEnglish);
+            Util.WriteLog("language: " + language + ", GlobalData.useEnglish: "+ GlobalData.useEnglish);
         }
 
 
@@ -198,7 +198,7 @@ namespace InstallFSP
             }
             catch (Exception exc)
             {
-                Util.Util.WriteLog(exc.Message);
+                Util.WriteLog(exc.Message);
                 // Any failure during auto-install brings up the exit confirmation instead of
                 // retrying.
                 button6_Click(null,null);
@@ -218,7 +218,7 @@ namespace InstallFSP
                 control.CollectConfigData();
 
                 string[] strSections = { "packages", "config", "windows"};
-                string configIni = Util.Util.GetStartPath() + "\\config.ini";
+                string configIni = Util.GetStartPath() + "\\config.ini";
                 // The file is rewritten whole in GB2312, so Chinese values stay readable by the
                 // loader; only the three listed sections are kept.
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(configIni, false, System.Text.Encoding.GetEncoding("gb2312"));
@@ -245,7 +245,7 @@ namespace InstallFSP
             }
             catch (Exception exc)
             {
-                Util.Util.WriteLog(exc.Message);
+                Util.WriteLog(exc.Message);
             }
         }
 
@@ -259,7 +259,7 @@ namespace InstallFSP
                 int iTotalFreePage = 540;
                 int curFreePageCount = 0;
                 System.Threading.Thread.Sleep(60000);
-                Util.Util.WriteLog("Start Wait Auto Install Finish");
+                Util.WriteLog("Start Wait Auto Install Finish");
                 for (; curFreePageCount < iTotalFreePage; curFreePageCount++)
                 {
                     if (this.waitFinish1.IsFinish())
@@ -268,18 +268,18 @@ namespace InstallFSP
                     }
                     System.Threading.Thread.Sleep(10000);
                 }
-                Util.Util.WriteLog("Auto Install Finish\r\n\r\n");
+                Util.WriteLog("Auto Install Finish\r\n\r\n");
                 // The 20 s pause lets the wait page gather its final log before that log is
                 // copied.
                 System.Threading.Thread.Sleep(20000);
-                Util.Util.WriteLog(this.waitFinish1.GetCurrentLog());
+                Util.WriteLog(this.waitFinish1.GetCurrentLog());
                 stopDHCP();
             }
             catch (Exception exc)
             {
-                Util.Util.WriteLog(exc.Message);
+                Util.WriteLog(exc.Message);
             }
-            Util.Util.WriteLog("AUTO CLOSE");
+            Util.WriteLog("AUTO CLOSE");
             // Exits the process from the worker thread without going back to the UI thread.
             Environment.Exit(0);
         }
@@ -290,14 +290,14 @@ namespace InstallFSP
             // The empty first entry and the drive switch are required so that the later cd and
             // dhcpsrv.exe run inside the install folder.
             cmdList.Add("");
-            cmdList.Add(Util.Util.GetDriver(Util.Util.GetInstallPath()));
-            cmdList.Add("cd \"" + Util.Util.GetInstallPath() + "\"");
+            cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+            cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
             cmdList.Add("TASKKILL /F /IM dhcpsrv.exe /T");
             cmdList.Add("TASKKILL /F /IM syslogd.exe /T");
             cmdList.Add("TASKKILL /F /IM srvany.exe /T");
             cmdList.Add("TASKKILL /F /IM PypxeForIPv6.exe /T");
             cmdList.Add("dhcpsrv.exe -stop -remove");
-            Util.Util.Execute(cmdList, "stopService", true, null);
+            Util.Execute(cmdList, "stopService", true, null);
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace InstallFSP
 
             SettingControl control;
 
-            Util.Util.WriteLog("setupCount:" + this.setupCount + " controlPages.Count " + controlPages.Count);
+            Util.WriteLog("setupCount:" + this.setupCount + " controlPages.Count " + controlPages.Count);
             // On the last page the index stays put and both buttons remain disabled, leaving only
             // Exit.
             if (this.setupCount < this.controlPages.Count - 1)
@@ -381,7 +381,7 @@ namespace InstallFSP
 
         void failCallBack()
         {
-            Util.Util.WriteLog("in failCallBack");
+            Util.WriteLog("in failCallBack");
             btnPrevious.Enabled = true;
             btnNext.Enabled = true;
         }

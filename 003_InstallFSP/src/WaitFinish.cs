@@ -7,6 +7,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using FlatCtrl;
 using System.Threading;
 using System.Timers;
 namespace InstallFSP
@@ -552,6 +553,12 @@ namespace InstallFSP
 				}
 				string text2 = Util.GetStartPath() + "\\softwares\\transhipment\\filelist.ini";
 				FileInfo fileInfo = new FileInfo(text2);
+				needTranshipment = fileInfo.Exists;
+				if (needTranshipment)
+				{
+					downloadThread = new Thread(createDownloadThread);
+					downloadThread.Start();
+				}
 				Util.WriteLog("START_INSTALL");
 				Util.WriteLog(DateTime.Now.ToString());
 				if (!Util.IsIpInAdapter(GlobalData.iFAdapterName, GlobalData.dhcpIP))
@@ -733,7 +740,7 @@ namespace InstallFSP
 					arrayList.Add("dhcpsrv.exe -stop -remove");
 					arrayList.Add("ping 1.1.1.1 -n 1 -w 1000 > nul");
 					arrayList.Add("dhcpsrv.exe -install -start");
-					string text6 = Util.Execute(arrayList, "startInstall", output2Log: true);
+					string text6 = Util.Execute(arrayList, "startInstall", autosend: true);
 					Util.WriteLog("Start dhcpsrv: " + text6);
 				}
 				printlog(GlobalData.GetMessage(4026) + num2 + ". ");
