@@ -1636,7 +1636,8 @@ namespace InstallFSP
                 Process process = new Process();
                 //设定程序名
                 process.StartInfo.WorkingDirectory = tempPath;
-                process.StartInfo.FileName = filePath;
+                process.StartInfo.FileName = "cmd.exe";
+                process.StartInfo.Arguments = "/c \"" + filePath + "\"";
                 //关闭Shell的使用
                 process.StartInfo.UseShellExecute = false; ;
                 //重定向标准输入
@@ -1711,7 +1712,8 @@ namespace InstallFSP
                 Process process = new Process();
                 //设定程序名
                 process.StartInfo.WorkingDirectory = tempPath;
-                process.StartInfo.FileName = filePath;
+                process.StartInfo.FileName = "cmd.exe";
+                process.StartInfo.Arguments = "/c \"" + filePath + "\"";
                 //关闭Shell的使用
                 process.StartInfo.UseShellExecute = false; ;
                 //重定向标准输入
