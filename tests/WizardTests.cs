@@ -110,6 +110,32 @@ namespace Toolkit.Tests
         }
 
         [Fact]
+        public void AWorkerThreadsQuestionStaysOnTopAndAnswersYesOrNo()
+        {
+            Form1 form = Ui.OpenWizard(null);
+            try
+            {
+                Assert.True(Wait.Until(() => Ui.Run(() => form.Visible), 10));
+                foreach (DialogResult expected in new[] { DialogResult.OK, DialogResult.Cancel })
+                {
+                    DialogResult answer = DialogResult.None;
+                    System.Threading.Thread worker = new System.Threading.Thread(() => answer = FlatBox.ShowYesNoBox("continue?", GlobalData.GetMessage(4036), true));
+                    worker.Start();
+                    FlatBox box = Ui.WaitBox(10);
+                    Assert.NotNull(box);
+                    Assert.True(Ui.Run(() => box.TopMost));
+                    Ui.Click(box, GlobalData.GetMessage(expected == DialogResult.OK ? 5007 : 5008));
+                    Assert.True(worker.Join(10000));
+                    Assert.Equal(expected, answer);
+                }
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
         public void AutoInstallCountsDownThenStepsOnByItself()
         {
             Form1 form = Ui.OpenWizard("[windows]\nauto_install=true\nlanguage=Chinese\nwait_second=2\n");
