@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using InstallFSP;
 using Xunit;
 
 namespace Toolkit.Tests
@@ -44,9 +45,10 @@ namespace Toolkit.Tests
                 Assert.True(wizard.WaitForExit(20 * 60 * 1000), "the wizard did not exit by itself");
                 Assert.True(board.WaitForExit(10000), "the board was not served");
                 string log = File.ReadAllText(Path.Combine(tool, "InstallFSP.log"));
+                GlobalData.useEnglish = true;
                 Assert.Contains("INSTALL FINISH", log);
                 Assert.Contains("Transferring image_compute.tar", log);
-                Assert.Contains("Please access https://172.30.1.44:8890/", log);
+                Assert.Contains(GlobalData.GetMessage(4007) + " https://172.30.1.44:8890/ " + GlobalData.GetMessage(4046), log);
                 Assert.Contains("AUTO CLOSE", log);
 
                 Assert.Contains("inet 172.31.4.100/20", Package.Run("ip", "-4 addr show dev v0"));
