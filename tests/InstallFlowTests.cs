@@ -227,6 +227,16 @@ namespace Toolkit.Tests
                 Ui.Run(() => wait.SetLableLanguage(false));
                 Assert.Contains(GlobalData.GetMessage(4006), shown());
                 Assert.Contains(GlobalData.GetMessage(4007) + "https://172.30.1.44:8890/", shown());
+
+                // With transhipment the same success reads 4045; a failure shows 4011 and the reason.
+                wait.GetType().GetField("needTranshipment", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(wait, true);
+                Ui.Call(wait, "printlog", "[SYS]INSTALL_OK");
+                Assert.True(Wait.Until(() => shown().Contains(GlobalData.GetMessage(4045)), 5), "no transhipment success shown");
+                Ui.Call(wait, "printlog", "port 69 is taken");
+                Ui.Call(wait, "printlog", "[SYS]ERROR");
+                Assert.True(Wait.Until(() => shown().Contains(GlobalData.GetMessage(4011)), 5), "no failure shown");
+                Assert.Contains("port 69 is taken", shown());
+                Assert.DoesNotContain("8890", shown());
             }
             finally
             {
