@@ -27,7 +27,7 @@ namespace FlatCtrl
             this.labMessage.Location = new Point(20, 76);
             this.labMessage.Text = message;
             this.Controls.Add(this.labMessage);
-            int height = Math.Max(this.labMessage.PreferredHeight, this.labMessage.GetPreferredSize(new Size(380, 0)).Height);
+            int height = this.labMessage.GetPreferredSize(new Size(380, 0)).Height;
             this.ClientSize = new Size(420, 76 + height + 20 + 70);
 
             DialogResult[] results = { DialogResult.OK, DialogResult.Cancel };

@@ -93,11 +93,12 @@ namespace System.Management
                 addresses.Add(info.Address.ToString());
                 subnets.Add(info.IPv4Mask.ToString());
             }
+            List<string> listedV6 = Listed("inet6");
             foreach (UnicastIPAddressInformation info in unicast.Where(u => u.Address.AddressFamily == AddressFamily.InterNetworkV6))
             {
                 IPAddress address = new IPAddress(info.Address.GetAddressBytes());
                 addresses.Add(address.ToString());
-                subnets.Add(PrefixLength(address).ToString());
+                subnets.Add(PrefixLength(listedV6, address).ToString());
             }
             this["IPAddress"] = addresses.ToArray();
             this["IPSubnet"] = subnets.ToArray();
@@ -145,9 +146,7 @@ namespace System.Management
                 }
                 wanted.Add(parsed + "/" + prefix);
             }
-            List<string> current = RunIp("-o -4 addr show dev " + adapterName).Split('\n')
-                .Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                .Where(words => words.Length > 3 && words[2] == "inet").Select(words => words[3]).ToList();
+            List<string> current = Listed("inet");
             foreach (string address in current.Except(wanted))
             {
                 if (RunIp("addr del " + address + " dev " + adapterName) == null)
@@ -183,16 +182,22 @@ namespace System.Management
             return (prefix == 32 || (bits << prefix) == 0) ? prefix : -1;
         }
 
-        private int PrefixLength(IPAddress address)
+        /// <summary>The adapter's addresses of one family ("inet" or "inet6") as ip lists them: address/prefix.</summary>
+        private List<string> Listed(string family)
         {
-            foreach (string line in (RunIp("-o -6 addr show dev " + adapterName) ?? "").Split('\n'))
+            return (RunIp("-o addr show dev " + adapterName) ?? "").Split('\n')
+                .Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                .Where(words => words.Length > 3 && words[2] == family).Select(words => words[3]).ToList();
+        }
+
+        private static int PrefixLength(List<string> listed, IPAddress address)
+        {
+            foreach (string entry in listed)
             {
-                string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                IPAddress listed;
-                if (words.Length > 3 && words[2] == "inet6" && IPAddress.TryParse(words[3].Split('/')[0], out listed)
-                    && listed.Equals(address))
+                IPAddress parsed;
+                if (IPAddress.TryParse(entry.Split('/')[0], out parsed) && parsed.Equals(address))
                 {
-                    return int.Parse(words[3].Split('/')[1]);
+                    return int.Parse(entry.Split('/')[1]);
                 }
             }
             return 64;
