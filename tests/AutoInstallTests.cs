@@ -47,6 +47,7 @@ namespace Toolkit.Tests
                 string log = File.ReadAllText(Path.Combine(tool, "InstallFSP.log"));
                 GlobalData.useEnglish = true;
                 Assert.Contains("INSTALL FINISH", log);
+                Assert.Contains(GlobalData.GetMessage(4017) + "172.31.4.101.", log);
                 Assert.Contains("Transferring image_compute.tar", log);
                 Assert.Contains(GlobalData.GetMessage(4007) + " https://172.30.1.44:8890/ " + GlobalData.GetMessage(4046), log);
                 Assert.Contains("AUTO CLOSE", log);
