@@ -22,6 +22,15 @@ namespace Toolkit.Tests
         }
 
         [Fact]
+        public void ShowPassesOverAnAdapterWithNoMac()
+        {
+            using (new Package.Tunnel("tn1", "10.9.7.1/24"))
+            {
+                Assert.Contains("\"adapter_name\": \"v1\"", Tool("show"));
+            }
+        }
+
+        [Fact]
         public void AddAndDeleteChangeTheAdapterOnce()
         {
             Package.Run("ip", "addr flush dev v1");

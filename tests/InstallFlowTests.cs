@@ -206,6 +206,67 @@ namespace Toolkit.Tests
         }
 
         [Fact]
+        public void TheDhcpAddressGoesOnTheChosenAdapterAlone()
+        {
+            Package.Run("ip", "addr flush dev v0");
+            using (new Package.Tunnel("tn0", "10.9.6.1/24"))
+            {
+                Assert.True(Util.SetIpInfo("v0", "172.31.5.100", false), Util.returnMsg);
+                Assert.Contains("inet 172.31.5.100/20", Package.Run("ip", "-4 addr show dev v0"));
+                Assert.DoesNotContain("172.31.5.100", Package.Run("ip", "-4 addr show dev tn0"));
+            }
+            Package.Run("ip", "addr flush dev v0");
+        }
+
+        [Fact]
+        public void BatchOutputIsReadWhateverTheBatchWritesToStandardError()
+        {
+            System.Collections.ArrayList commands = new System.Collections.ArrayList
+            {
+                "python3 -c \"import sys; sys.stderr.write('x' * 200000)\"",
+                "echo done"
+            };
+            System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Util.Execute(commands, "stderrFlood"));
+            Assert.True(run.Wait(60000), "the batch did not end");
+            Assert.Contains("done", run.Result);
+        }
+
+        [Fact]
+        public void AFailedInstallStopsTheSyslogListener()
+        {
+            WaitFinish wait = Ui.Run(() => new WaitFinish());
+            System.Threading.Thread listener = new System.Threading.Thread(() => Ui.Call(wait, "createSysLogThread", false)) { IsBackground = true };
+            try
+            {
+                listener.Start();
+                Func<bool> bound = () => Package.Run("ss", "-Hlun sport = :514") != "";
+                Assert.True(Wait.Until(bound, 10), "the listener did not bind 514");
+                Ui.Call(wait, "printlog", "the node did not come up");
+                Ui.Call(wait, "printlog", "[SYS]ERROR");
+                Assert.True(Wait.Until(() => !listener.IsAlive, 10), "the listener still runs");
+                Assert.False(bound());
+            }
+            finally
+            {
+                MySocket.logsock.Close();
+                Ui.Run(() => wait.Dispose());
+            }
+        }
+
+        [Fact]
+        public void UpdateHostInfoSeesABoardThatIsGone()
+        {
+            string table = "+------+\n| id | type | roles | status | manageip |\n+------+\n" +
+                "| b1 | x86 | control | active | 10.0.0.1 |\n| b2 | x86 | compute | active | 10.0.0.2 |\n+------+\n";
+            HostInfo.currentHost = new System.Collections.ArrayList();
+            Assert.True(HostInfo.UpdateHostInfo(HostInfo.GetHostInfo(table)));
+            Assert.False(HostInfo.UpdateHostInfo(HostInfo.GetHostInfo(table)));
+            Assert.True(HostInfo.UpdateHostInfo(HostInfo.GetHostInfo(table.Replace("| b2 | x86 | compute | active | 10.0.0.2 |\n", ""))));
+            Assert.Null(HostInfo.GetHostByID("b2"));
+            Assert.Empty(HostInfo.GetComputeHost());
+        }
+
+        [Fact]
         public void ResultPanelShowsTheWebUiAddressInTheLanguageChosen()
         {
             string dir = Path.Combine(Path.GetTempPath(), "result-" + Guid.NewGuid().ToString("N"));

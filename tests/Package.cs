@@ -37,6 +37,32 @@ namespace Toolkit.Tests
             return package;
         }
 
+        /// <summary>A tunnel adapter with no hardware address, up and holding the address given, until disposed.</summary>
+        public sealed class Tunnel : System.IDisposable
+        {
+            private readonly string name;
+            private readonly Process holder;
+
+            public Tunnel(string name, string address)
+            {
+                this.name = name;
+                Run("ip", "tuntap add dev " + name + " mode tun");
+                holder = Process.Start(new ProcessStartInfo("python3", "-c \"import fcntl, os, struct, time; " +
+                    "fcntl.ioctl(os.open('/dev/net/tun', os.O_RDWR), 0x400454ca, struct.pack('16sH', b'" + name + "', 0x1001)); " +
+                    "print(flush=True); time.sleep(600)\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                holder.StandardOutput.ReadLine();
+                Run("ip", "link set " + name + " up");
+                Run("ip", "addr add " + address + " dev " + name);
+            }
+
+            public void Dispose()
+            {
+                holder.Kill();
+                holder.WaitForExit();
+                Run("ip", "tuntap del dev " + name + " mode tun");
+            }
+        }
+
         public static string Run(string file, string arguments)
         {
             ProcessStartInfo start = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true };

@@ -228,7 +228,8 @@ namespace FSNetshAppp {
                 string[] addresses = (string[])mo["IPAddress"];
                 string[] subnets = (string[])mo["IPSubnet"];
                 bool ipEnabled = (bool)mo["IPEnabled"];
-                if (ipEnabled) {
+                // An entry with no MacAddress names no adapter here and is skipped.
+                if (ipEnabled && mac != null) {
                     // WMI gives the MAC with colons, while PhysicalAddress.ToString has none. For
                     // example, "00:1A:2B:3C:4D:5E" becomes the key "001A2B3C4D5E".
                     string macKey = mac.Replace(":", "");

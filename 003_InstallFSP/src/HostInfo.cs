@@ -161,12 +161,12 @@ namespace InstallFSP
 
 
         /// <summary>
-        /// Replaces currentHost only when a host is new or its roles or status differ; known hosts
-        /// keep their passwords, matched by management IP.
+        /// Replaces currentHost only when a host is new or gone or its roles or status differ;
+        /// known hosts keep their passwords, matched by management IP.
         /// </summary>
         public static bool UpdateHostInfo(ArrayList list)
         {
-            bool bChanged = false;
+            bool bChanged = list.Count != currentHost.Count;
             HostInfo otherHostInfo;
             foreach (HostInfo hostInfo in list)
             {

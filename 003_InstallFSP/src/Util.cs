@@ -830,9 +830,8 @@ namespace InstallFSP
                         if ((bool)oMObject["IPEnabled"])
                         {
                             string adapterMacaddr = (string)oMObject["MacAddress"];
-                            // A WMI entry with no MacAddress is not skipped, so it gets the same
-                            // address list applied.
-                            if ((null != adapterMacaddr) && (adapterMacaddr.Replace(":", "") != macaddr))
+                            // A WMI entry with no MacAddress is another adapter, so it is skipped.
+                            if ((null == adapterMacaddr) || (adapterMacaddr.Replace(":", "") != macaddr))
                             {
                                 continue;
                             }
@@ -1648,12 +1647,14 @@ namespace InstallFSP
                 process.StartInfo.CreateNoWindow = true;
 
                 process.Start();
+                // Standard error is drained in the background and dropped, so a batch that
+                // writes a lot to it cannot fill the pipe and block.
+                process.BeginErrorReadLine();
                 //截获输出流
                 StreamReader streamIn = process.StandardOutput;
                 string text;
                 // Standard output is read to its end, so this call blocks until the batch
-                // finishes. Standard error is redirected but never read, so a batch that writes a
-                // lot to stderr can block.
+                // finishes.
                 while ((text = streamIn.ReadLine()) != null)
                 {
                     if (messageFunc != null)

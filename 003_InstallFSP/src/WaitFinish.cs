@@ -178,6 +178,10 @@ namespace InstallFSP
 		private void nextFailCallback(bool isIpv6)
 		{
 			isFinish = true;
+			// A failure can end the install while the syslog listener waits in ReceiveFrom: it is
+			// told to stop and its socket closed, which frees port 514.
+			isLogCollectFinish = true;
+			MySocket.logsock?.Close();
 			progressBar1.Visible = false;
 			installResult.Visible = true;
 			installResult.SetResult(lastLog, needTranshipment, isIpv6);

@@ -1,6 +1,7 @@
 // Stand-in for Windows' WMI (System.Management), for Win32_NetworkAdapterConfiguration only:
 // Mono's System.Management throws NotImplementedException. It reads this machine's adapters
 // through System.Net.NetworkInformation and changes their IPv4 addresses with iproute2 ("ip").
+// As in WMI, an adapter with no hardware address (a tunnel) is listed with no MacAddress.
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -83,7 +84,7 @@ namespace System.Management
         {
             adapterName = adapter.Name;
             byte[] mac = adapter.GetPhysicalAddress().GetAddressBytes();
-            this["MacAddress"] = string.Join(":", mac.Select(b => b.ToString("X2")));
+            this["MacAddress"] = mac.Length > 0 ? string.Join(":", mac.Select(b => b.ToString("X2"))) : null;
             this["IPEnabled"] = adapter.OperationalStatus == OperationalStatus.Up;
             List<string> addresses = new List<string>();
             List<string> subnets = new List<string>();
@@ -249,10 +250,7 @@ namespace System.Management
             {
                 foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
                 {
-                    if (adapter.GetPhysicalAddress().GetAddressBytes().Length > 0)
-                    {
-                        objects.Add(new ManagementObject(adapter));
-                    }
+                    objects.Add(new ManagementObject(adapter));
                 }
             }
             return new ManagementObjectCollection(objects);
