@@ -216,6 +216,8 @@ namespace InstallFSP
             g.FillPath(brushTransparent, clientPath);
             brushTransparent.Dispose();
             brushTransparent = null;
+            clientPath.Dispose();
+            rOutline.Dispose();
 
             //标题
             brushTransparent = new SolidBrush(TitleColor);
@@ -273,13 +275,15 @@ namespace InstallFSP
             if (copyRightType != -1)
             {
                 //版权信息
+                brushTransparent.Dispose();
+                brushTransparent = new SolidBrush(Color.FromArgb(192, 192, 192));
                 if (copyRightType == 0)
                 {
-                    g.DrawString("Copyright © Northwind Corporation  2019.  All rights reserved.", galvorioFont, new SolidBrush(Color.FromArgb(192, 192, 192)), 35, this.Height - windowTitleSize + 5);
+                    g.DrawString("Copyright © Northwind Corporation  2019.  All rights reserved.", galvorioFont, brushTransparent, 35, this.Height - windowTitleSize + 5);
                 }
                 else
                 {
-                    g.DrawString("版权所有 © 北风集团 2019. 保留一切权利", galvorioFont, new SolidBrush(Color.FromArgb(192, 192, 192)), 35, this.Height - windowTitleSize + 5);
+                    g.DrawString("版权所有 © 北风集团 2019. 保留一切权利", galvorioFont, brushTransparent, 35, this.Height - windowTitleSize + 5);
                 }
             }
             brushTransparent.Dispose();
@@ -335,6 +339,7 @@ namespace InstallFSP
             rOutline2.AddRectangle(new Rectangle(0, rC.Height / 2, this.Width, this.Height));
 
             this.Region = new System.Drawing.Region(rOutline2);
+            rOutline2.Dispose();
 
             //最后重绘到窗口上.
             e.Graphics.DrawImageUnscaled(image, 0, 0, this.Width, this.Height);
@@ -362,6 +367,7 @@ namespace InstallFSP
         /// <param name="e"></param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             if (e.Button == MouseButtons.Left)
             {
                 this.mouseDown = true;
@@ -377,6 +383,7 @@ namespace InstallFSP
         /// <param name="e"></param>
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             if (e.Button == MouseButtons.Left)
             {
                 this.mouseDown = false;
@@ -390,6 +397,7 @@ namespace InstallFSP
         /// <param name="e"></param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             Point mousePostion = System.Windows.Forms.Control.MousePosition;
 
             if (this.mouseDown)

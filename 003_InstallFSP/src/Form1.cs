@@ -221,27 +221,28 @@ namespace InstallFSP
                 string configIni = Util.GetStartPath() + "\\config.ini";
                 // The file is rewritten whole in GB2312, so Chinese values stay readable by the
                 // loader; only the three listed sections are kept.
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(configIni, false, System.Text.Encoding.GetEncoding("gb2312"));
-
-                for (int i = 0; i < strSections.Length;i++)
+                // The writer is closed, and what it holds written, even when a section fails.
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(configIni, false, System.Text.Encoding.GetEncoding("gb2312")))
                 {
-                    string sectionName = strSections[i];
-                    sw.WriteLine("["+sectionName+"]");
-                    ArrayList sectionContent = (ArrayList)GlobalData.sysConfigData[sectionName];
-
-                    // A missing section still gets its header written, but no blank line follows
-                    // it.
-                    if (sectionContent != null)
+                    for (int i = 0; i < strSections.Length;i++)
                     {
-                        for (int j = 0; j < sectionContent.Count; j++)
+                        string sectionName = strSections[i];
+                        sw.WriteLine("["+sectionName+"]");
+                        ArrayList sectionContent = (ArrayList)GlobalData.sysConfigData[sectionName];
+
+                        // A missing section still gets its header written, but no blank line follows
+                        // it.
+                        if (sectionContent != null)
                         {
-                            string[] itemContent = (string[])sectionContent[j];
-                            sw.WriteLine(itemContent[0]+"="+itemContent[1]);
+                            for (int j = 0; j < sectionContent.Count; j++)
+                            {
+                                string[] itemContent = (string[])sectionContent[j];
+                                sw.WriteLine(itemContent[0]+"="+itemContent[1]);
+                            }
+                            sw.WriteLine();
                         }
-                        sw.WriteLine();
                     }
                 }
-                sw.Close();
             }
             catch (Exception exc)
             {

@@ -511,9 +511,8 @@ namespace InstallFSP
                 newip = "";
                 if (isIpv6)
                 {
-                    // For IPv6 the counter runs f00..fff and wraps to f01. The test uses "greater
-                    // than", so 0x1000 is produced once before the wrap.
-                    if (ipv4end > Convert.ToInt32("fff", 16))
+                    // For IPv6 the counter runs f00..fff and wraps from fff back to f01.
+                    if (ipv4end >= Convert.ToInt32("fff", 16))
                     {
                         ipv4end = Convert.ToInt32("f01", 16);
                     }
@@ -1952,6 +1951,10 @@ namespace InstallFSP
                     if (pos != -1)
                     {
                         end = linetxt.IndexOf(' ', pos + 1);
+                        if (end == -1)
+                        {
+                            end = linetxt.Length;
+                        }
                         local_copy = linetxt.Substring(0, pos);
                         String middle_in_copy = "install_target=" + install_target;
                         String end_in_copy = linetxt.Substring(end, linetxt.Length - end);

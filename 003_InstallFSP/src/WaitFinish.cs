@@ -88,9 +88,9 @@ namespace InstallFSP
 			int num2 = spendTime / 60;
 			int num3 = num2 % 60;
 			num2 /= 60;
-			int num4 = num2 % 60;
-			num2 /= 60;
-			int num5 = num2 % 24;
+			int num4 = num2 % 24;
+			num2 /= 24;
+			int num5 = num2;
 			if (num5 == 0)
 			{
 				return num4.ToString("D2") + ":" + num3.ToString("D2") + ":" + num.ToString("D2");
