@@ -248,7 +248,7 @@ namespace Toolkit.Tests
             }
             finally
             {
-                MySocket.logsock.Close();
+                MySocket.logsock?.Close();
                 Ui.Run(() => wait.Dispose());
             }
         }
