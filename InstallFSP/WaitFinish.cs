@@ -80,22 +80,21 @@ namespace InstallFSP
 
 		/// <summary>
 		/// Splits seconds into zero-padded fields. Example: 3725 gives "01:02:05". The leading
-		/// field and message 5010 appear only when num5 is not zero.
+		/// field and message 5010 appear only when days is not zero.
 		/// </summary>
 		private string getDateString(int spendTime)
 		{
-			int num = spendTime % 60;
-			int num2 = spendTime / 60;
-			int num3 = num2 % 60;
-			num2 /= 60;
-			int num4 = num2 % 24;
-			num2 /= 24;
-			int num5 = num2;
-			if (num5 == 0)
+			int seconds = spendTime % 60;
+			int rest = spendTime / 60;
+			int minutes = rest % 60;
+			rest /= 60;
+			int hours = rest % 24;
+			int days = rest / 24;
+			if (days == 0)
 			{
-				return num4.ToString("D2") + ":" + num3.ToString("D2") + ":" + num.ToString("D2");
+				return hours.ToString("D2") + ":" + minutes.ToString("D2") + ":" + seconds.ToString("D2");
 			}
-			return num5 + GlobalData.GetMessage(5010) + " " + num4.ToString("D2") + ":" + num3.ToString("D2") + ":" + num.ToString("D2");
+			return days + GlobalData.GetMessage(5010) + " " + hours.ToString("D2") + ":" + minutes.ToString("D2") + ":" + seconds.ToString("D2");
 		}
 
 		/// <summary>
@@ -125,21 +124,16 @@ namespace InstallFSP
 		/// </summary>
 		private void spendTime_Elapsed(object sender, ElapsedEventArgs e)
 		{
-			MethodInvoker value = null;
 			spendTime++;
 			if (skipShowTimer)
 			{
 				return;
 			}
 
-			if (value == null)
+			this.BeginInvoke((MethodInvoker)delegate
 			{
-				value = delegate
-				{
-					labelSpendTime.Text = GlobalData.GetMessage(5011) + getDateString(spendTime);
-				};
-			}
-			this.BeginInvoke(value);
+				labelSpendTime.Text = GlobalData.GetMessage(5011) + getDateString(spendTime);
+			});
 		}
 
 		/// <summary>
@@ -148,16 +142,16 @@ namespace InstallFSP
 		/// </summary>
 		private void stopDHCP()
 		{
-			ArrayList arrayList = new ArrayList();
-			arrayList.Add("");
-			arrayList.Add(Util.GetDriver(Util.GetInstallPath()));
-			arrayList.Add("cd \"" + Util.GetInstallPath() + "\"");
-			arrayList.Add("TASKKILL /F /IM dhcpsrv.exe /T");
-			arrayList.Add("TASKKILL /F /IM syslogd.exe /T");
-			arrayList.Add("TASKKILL /F /IM srvany.exe /T");
-			arrayList.Add("TASKKILL /F /IM PypxeForIPv6.exe /T");
-			arrayList.Add("dhcpsrv.exe -stop -remove");
-			Util.Execute(arrayList, "stopService", true, null);
+			ArrayList cmdList = new ArrayList();
+			cmdList.Add("");
+			cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+			cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
+			cmdList.Add("TASKKILL /F /IM dhcpsrv.exe /T");
+			cmdList.Add("TASKKILL /F /IM syslogd.exe /T");
+			cmdList.Add("TASKKILL /F /IM srvany.exe /T");
+			cmdList.Add("TASKKILL /F /IM PypxeForIPv6.exe /T");
+			cmdList.Add("dhcpsrv.exe -stop -remove");
+			Util.Execute(cmdList, "stopService", true, null);
 		}
 
 		public override void SetLableLanguage(bool useEnglish)
@@ -202,26 +196,24 @@ namespace InstallFSP
 		/// </summary>
 		private string readDhcpClientIP(bool isIpv6)
 		{
-			string text = "";
-			text = ((!isIpv6) ? readDhcpData("IPPOOL_1=", isIpv6) : readDhcpData("DhcpOfferBegin=", isIpv6));
-			int num = text.IndexOf("-");
-			if (num != -1)
+			string clientIP = isIpv6 ? readDhcpData("DhcpOfferBegin=", isIpv6) : readDhcpData("IPPOOL_1=", isIpv6);
+			int dash = clientIP.IndexOf("-");
+			if (dash != -1)
 			{
-				text = text.Substring(0, num);
+				clientIP = clientIP.Substring(0, dash);
 			}
-			return text;
+			return clientIP;
 		}
 
 		private string readDhcpPort(bool isIpv6)
 		{
-			string text = "";
 			// An absent or empty key falls back to 80.
-			text = ((!isIpv6) ? readDhcpData("PORT_80=", isIpv6) : readDhcpData("HttpServerPort=", isIpv6));
-			if (text == "")
+			string port = isIpv6 ? readDhcpData("HttpServerPort=", isIpv6) : readDhcpData("PORT_80=", isIpv6);
+			if (port == "")
 			{
 				return "80";
 			}
-			return text;
+			return port;
 		}
 
 		private string readDhcpSrvIp(bool isIpv6)
@@ -235,34 +227,28 @@ namespace InstallFSP
 		/// </summary>
 		private string readDhcpData(string keyword, bool isIpv6)
 		{
-			string text = "";
+			string value = "";
 			string installPath = Util.GetInstallPath();
-			string text2 = installPath;
-			text2 = ((!isIpv6) ? (text2 + "\\dhcpsrv.ini") : (text2 + "\\dhcpsrvv6.ini"));
-			StreamReader streamReader = new StreamReader(text2, Encoding.GetEncoding("gb2312"));
-			string text3;
-			while ((text3 = streamReader.ReadLine()) != null)
+			string iniPath = isIpv6 ? installPath + "\\dhcpsrvv6.ini" : installPath + "\\dhcpsrv.ini";
+			StreamReader streamReader = new StreamReader(iniPath, Encoding.GetEncoding("gb2312"));
+			string line;
+			while ((line = streamReader.ReadLine()) != null)
 			{
-				if (text3.IndexOf(keyword) != -1)
+				if (line.IndexOf(keyword) != -1)
 				{
-					char[] separator = new char[1]
-					{
-						'='
-					};
-					string[] array = text3.Split(separator);
-					text = array[1];
+					value = line.Split('=')[1];
 				}
 			}
 			streamReader.Close();
-			return text;
+			return value;
 		}
 
 		private string readDhcpClientActiveIP(bool isIpv6)
 		{
-			string text = "";
+			string clientIP = "";
 			string installPath = Util.GetInstallPath();
-			string text2 = installPath + "\\dhcptrc.txt";
-			if (!File.Exists(text2))
+			string tracePath = installPath + "\\dhcptrc.txt";
+			if (!File.Exists(tracePath))
 			{
 				printlog(GlobalData.GetMessage(4028));
 			}
@@ -270,33 +256,26 @@ namespace InstallFSP
 			{
 				// FileShare.ReadWrite is needed because the running DHCP server keeps writing this
 				// trace.
-				Stream stream = File.Open(text2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+				Stream stream = File.Open(tracePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("gb2312"));
-				string text3;
-				while ((text3 = streamReader.ReadLine()) != null)
+				string line;
+				while ((line = streamReader.ReadLine()) != null)
 				{
-					string[] array;
 					if (isIpv6)
 					{
-						if (text3.IndexOf("Assignment IP") != -1)
+						if (line.IndexOf("Assignment IP") != -1)
 						{
-							array = text3.Split('>');
-							text = array[1].Trim();
+							clientIP = line.Split('>')[1].Trim();
 						}
 					}
-					else if (text3.IndexOf("IP-Addr") != -1)
+					else if (line.IndexOf("IP-Addr") != -1)
 					{
-						char[] separator = new char[1]
-						{
-							'='
-						};
-						array = text3.Split(separator);
-						text = array[1].Trim();
+						clientIP = line.Split('=')[1].Trim();
 					}
 				}
 				streamReader.Close();
 			}
-			return text;
+			return clientIP;
 		}
 
 		/// <summary>
@@ -306,28 +285,28 @@ namespace InstallFSP
 		private bool checkPxeSuccess(bool isIpv6)
 		{
 			string installPath = Util.GetInstallPath();
-			string text = installPath + "\\dhcptrc.txt";
+			string tracePath = installPath + "\\dhcptrc.txt";
 			bool result = false;
-			if (!File.Exists(text))
+			if (!File.Exists(tracePath))
 			{
 				printlog(GlobalData.GetMessage(4028));
 			}
 			else
 			{
-				Stream stream = File.Open(text, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+				Stream stream = File.Open(tracePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("gb2312"));
-				string text2;
-				while ((text2 = streamReader.ReadLine()) != null)
+				string line;
+				while ((line = streamReader.ReadLine()) != null)
 				{
 					if (isIpv6)
 					{
-						if (text2.IndexOf("PyPXE.TFTP.Client") != -1 && text2.IndexOf("Completed") != -1 && text2.IndexOf("ipxe.cfg") != -1)
+						if (line.IndexOf("PyPXE.TFTP.Client") != -1 && line.IndexOf("Completed") != -1 && line.IndexOf("ipxe.cfg") != -1)
 						{
 							Util.WriteLog("first node pxe success.");
 							result = true;
 						}
 					}
-					else if (text2.IndexOf("TFTP RRQ started on port_index=") != -1 && text2.IndexOf("ipxe.cfg") != -1)
+					else if (line.IndexOf("TFTP RRQ started on port_index=") != -1 && line.IndexOf("ipxe.cfg") != -1)
 					{
 						Util.WriteLog("first node pxe success.");
 						result = true;
@@ -344,35 +323,30 @@ namespace InstallFSP
 		/// </summary>
 		private bool isuuid(string hostname)
 		{
-			int num = hostname.IndexOf("-");
-			if (num != -1)
+			int dash = hostname.IndexOf("-");
+			if (dash != -1)
 			{
-				num = hostname.IndexOf("-", num + 1);
-				if (num != -1)
+				dash = hostname.IndexOf("-", dash + 1);
+				if (dash != -1)
 				{
 					return true;
 				}
 			}
 			try
 			{
-				string text = Util.GetInstallPath() + "\\softwares\\sysconf\\hostname.ini";
-				if (File.Exists(text))
+				string hostnameIni = Util.GetInstallPath() + "\\softwares\\sysconf\\hostname.ini";
+				if (File.Exists(hostnameIni))
 				{
 					StreamReader streamReader = null;
 					try
 					{
-						streamReader = new StreamReader(text);
-						string text2;
-						while ((text2 = streamReader.ReadLine()) != null)
+						streamReader = new StreamReader(hostnameIni);
+						string line;
+						while ((line = streamReader.ReadLine()) != null)
 						{
-							if (!text2.StartsWith(";") && !text2.StartsWith("[") && text2.IndexOf("=") != -1)
+							if (!line.StartsWith(";") && !line.StartsWith("[") && line.IndexOf("=") != -1)
 							{
-								char[] separator = new char[1]
-								{
-									'='
-								};
-								string[] array = text2.Split(separator);
-								if (array[0].Trim() == hostname)
+								if (line.Split('=')[0].Trim() == hostname)
 								{
 									return true;
 								}
@@ -403,18 +377,18 @@ namespace InstallFSP
 		/// </summary>
 		private void dos2unix(string fileName)
 		{
-			string text = fileName + ".tmp";
+			string tmpName = fileName + ".tmp";
 			StreamReader streamReader = new StreamReader(fileName, Encoding.GetEncoding("gb2312"));
-			StreamWriter streamWriter = new StreamWriter(text, append: false, Encoding.GetEncoding("gb2312"));
-			string text2;
-			while ((text2 = streamReader.ReadLine()) != null)
+			StreamWriter streamWriter = new StreamWriter(tmpName, append: false, Encoding.GetEncoding("gb2312"));
+			string line;
+			while ((line = streamReader.ReadLine()) != null)
 			{
-				streamWriter.Write(text2 + "\n");
+				streamWriter.Write(line + "\n");
 			}
 			streamReader.Close();
 			streamWriter.Close();
 			File.Copy(fileName, fileName + ".bak", overwrite: true);
-			File.Copy(text, fileName, overwrite: true);
+			File.Copy(tmpName, fileName, overwrite: true);
 		}
 
 		public bool IsFinish()
@@ -430,28 +404,22 @@ namespace InstallFSP
 		private string fixShowMessage(string message)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int lineLength = 0;
 			if (GlobalData.useEnglish)
 			{
-				string text = message;
-				char[] separator = new char[1]
+				foreach (string word in message.Split(' '))
 				{
-					' '
-				};
-				string[] array = text.Split(separator);
-				foreach (string text2 in array)
-				{
-					if (text2.IndexOf("\r") != -1 || text2.IndexOf("\n") != -1)
+					if (word.IndexOf("\r") != -1 || word.IndexOf("\n") != -1)
 					{
-						num = 0;
+						lineLength = 0;
 					}
-					else if (num + text2.Length > 35)
+					else if (lineLength + word.Length > 35)
 					{
 						stringBuilder.Append("\r\n\r\n");
-						num = 0;
+						lineLength = 0;
 					}
-					num += text2.Length;
-					stringBuilder.Append(text2 + " ");
+					lineLength += word.Length;
+					stringBuilder.Append(word + " ");
 				}
 			}
 			else
@@ -459,15 +427,15 @@ namespace InstallFSP
 				for (int j = 0; j < message.Length; j++)
 				{
 					stringBuilder.Append(message[j]);
-					num++;
+					lineLength++;
 					if (message[j] == '\n' || message[j] == '\r')
 					{
-						num = 0;
+						lineLength = 0;
 					}
-					if (num == 20)
+					if (lineLength == 20)
 					{
 						stringBuilder.Append("\r\n\r\n");
-						num = 0;
+						lineLength = 0;
 					}
 				}
 			}
@@ -537,8 +505,8 @@ namespace InstallFSP
 		/// </summary>
 		private void StartInstall()
 		{
-			int num = 0;
-			string text = "";
+			int tries = 0;
+			string clientIP = "";
 			isFinish = false;
 			skipShowTimer = false;
 			isLogCollectFinish = false;
@@ -550,13 +518,13 @@ namespace InstallFSP
 			isWebuiReady = false;
 			try
 			{
-				bool isIpv = false;
+				bool isIpv6 = false;
 				if (GlobalData.ip_type_from_config == "ipv6")
 				{
-					isIpv = true;
+					isIpv6 = true;
 				}
-				string text2 = Util.GetStartPath() + "\\softwares\\transhipment\\filelist.ini";
-				FileInfo fileInfo = new FileInfo(text2);
+				string filelistPath = Util.GetStartPath() + "\\softwares\\transhipment\\filelist.ini";
+				FileInfo fileInfo = new FileInfo(filelistPath);
 				needTranshipment = fileInfo.Exists;
 				if (needTranshipment)
 				{
@@ -569,7 +537,7 @@ namespace InstallFSP
 				{
 					Util.WriteLog(GlobalData.GetMessage(4027) + " (" + GlobalData.dhcpIP + " -> " + GlobalData.iFAdapterName + ")");
 					printlog(GlobalData.GetMessage(4027) + " (" + GlobalData.dhcpIP + " -> " + GlobalData.iFAdapterName + ")");
-					if (!Util.SetIpInfo(GlobalData.iFAdapterName, GlobalData.dhcpIP, isIpv))
+					if (!Util.SetIpInfo(GlobalData.iFAdapterName, GlobalData.dhcpIP, isIpv6))
 					{
 						printlog(Util.returnMsg);
 						printlog(GlobalData.GetMessage(2035));
@@ -580,24 +548,23 @@ namespace InstallFSP
 				else
 				{
 					string ipAddress = GlobalData.dhcpIP;
-					string text3 = GlobalData.dhcpIP;
-					if (!Util.isCorrectWebIP(ipAddress, isIpv))
+					string newDhcpIP = GlobalData.dhcpIP;
+					if (!Util.isCorrectWebIP(ipAddress, isIpv6))
 					{
-						text3 = Util.GetNewIP(isIpv);
-						Util.WriteLog("From " + ipAddress + " change to " + text3);
+						newDhcpIP = Util.GetNewIP(isIpv6);
+						Util.WriteLog("From " + ipAddress + " change to " + newDhcpIP);
 					}
-					bool flag = false;
-					flag = ((!isIpv) ? Util.SetIpInfo(GlobalData.iFAdapterName, ipAddress, text3, Util.NETMASK, "") : Util.SetIpInfo(GlobalData.iFAdapterName, text3, true));
-					if (!flag)
+					bool isSet = isIpv6 ? Util.SetIpInfo(GlobalData.iFAdapterName, newDhcpIP, true) : Util.SetIpInfo(GlobalData.iFAdapterName, ipAddress, newDhcpIP, Util.NETMASK, "");
+					if (!isSet)
 					{
 						Util.WriteLog(Util.returnMsg);
 						printlog(GlobalData.GetMessage(2035));
 					}
 					// dhcpIP takes the new address even when SetIpInfo failed above.
-					GlobalData.dhcpIP = text3;
+					GlobalData.dhcpIP = newDhcpIP;
 				}
 				Util.WriteLog("ChangeDhcpIP dhcp=" + GlobalData.dhcpIP + ", client ip=" + GlobalData.dhclientIP);
-				Util.ChangeDhcpIP(GlobalData.dhcpIP, GlobalData.dhclientIP, isIpv);
+				Util.ChangeDhcpIP(GlobalData.dhcpIP, GlobalData.dhclientIP, isIpv6);
 				// Old services and the old syslog socket are stopped before the port checks below.
 				// Leftovers from an earlier run would otherwise hold those ports.
 				stopDHCP();
@@ -628,7 +595,7 @@ namespace InstallFSP
 				}
 				// UDP 547 is the DHCPv6 server port and 67 the DHCPv4 server port. 69 is TFTP and
 				// 514 is syslog; the listener thread later binds 514.
-				if (isIpv)
+				if (isIpv6)
 				{
 					if (!Util.IsUdpPortFree(547))
 					{
@@ -656,16 +623,16 @@ namespace InstallFSP
 					return;
 				}
 				Thread.Sleep(3000);
-				int num2 = Convert.ToInt32(readDhcpPort(isIpv));
-				IPAddress iPAddress = Dns.Resolve(readDhcpSrvIp(isIpv)).AddressList[0];
+				int httpPort = Convert.ToInt32(readDhcpPort(isIpv6));
+				IPAddress srvAddress = Dns.Resolve(readDhcpSrvIp(isIpv6)).AddressList[0];
 				// The configured port is tried first, then 8001 to 8050; after 50 busy ports the
-				// install fails. Example: configured port 80 busy and 8001 free gives num2 = 8001
-				// and num = 1.
-				while (!Util.IsPortFree(iPAddress, num2))
+				// install fails. Example: configured port 80 busy and 8001 free gives httpPort =
+				// 8001 and tries = 1.
+				while (!Util.IsPortFree(srvAddress, httpPort))
 				{
-					num++;
-					num2 = 8000 + num;
-					if (num > 50)
+					tries++;
+					httpPort = 8000 + tries;
+					if (tries > 50)
 					{
 						printlog(GlobalData.GetMessage(4013));
 						printlog("[SYS]ERROR");
@@ -675,11 +642,11 @@ namespace InstallFSP
 				}
 				// The chosen port is pushed to packageinstall and into the DHCP configuration
 				// before the PXE server starts.
-				update_server_ip_port(GlobalData.dhcpIP, num2, isIpv);
-				Util.ChangeDhcpPort(num2, isIpv);
-				if (num > 0)
+				update_server_ip_port(GlobalData.dhcpIP, httpPort, isIpv6);
+				Util.ChangeDhcpPort(httpPort, isIpv6);
+				if (tries > 0)
 				{
-					Util.WriteLog("Http port change to " + num2);
+					Util.WriteLog("Http port change to " + httpPort);
 				}
 				// Converted before ConfigChecker runs, so the check sees the rewritten files.
 				dos2unix(Util.GetInstallPath() + "\\softwares\\sysconf\\cps-config.ini");
@@ -701,75 +668,75 @@ namespace InstallFSP
 				{
 					// Backing up and deleting the old trace files means checkPxeSuccess and
 					// readDhcpClientActiveIP see only lines written during this run.
-					string text4 = Util.GetInstallPath() + "\\dhcptrc.txt";
-					string text5 = Util.GetInstallPath() + "\\httplog.txt";
-					if (File.Exists(text4))
+					string dhcptrcPath = Util.GetInstallPath() + "\\dhcptrc.txt";
+					string httplogPath = Util.GetInstallPath() + "\\httplog.txt";
+					if (File.Exists(dhcptrcPath))
 					{
 						try
 						{
-							File.Copy(text4, text4 + ".bak", overwrite: true);
+							File.Copy(dhcptrcPath, dhcptrcPath + ".bak", overwrite: true);
 						}
 						catch (Exception)
 						{
 						}
-						File.Delete(text4);
+						File.Delete(dhcptrcPath);
 					}
-					if (File.Exists(text5))
+					if (File.Exists(httplogPath))
 					{
 						try
 						{
-							File.Copy(text5, text5 + ".bak", overwrite: true);
+							File.Copy(httplogPath, httplogPath + ".bak", overwrite: true);
 						}
 						catch (Exception)
 						{
 						}
-						File.Delete(text5);
+						File.Delete(httplogPath);
 					}
 				}
 				catch (Exception ex)
 				{
 					Util.WriteLog(ex.Message);
 				}
-				ArrayList arrayList = new ArrayList();
-				arrayList.Add("");
-				arrayList.Add(Util.GetDriver(Util.GetInstallPath()));
-				arrayList.Add("cd \"" + Util.GetInstallPath() + "\"");
-				if (isIpv)
+				ArrayList cmdList = new ArrayList();
+				cmdList.Add("");
+				cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+				cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
+				if (isIpv6)
 				{
-					arrayList.Add("start /b PypxeForIPv6.exe --config dhcpsrvv6.ini");
-					Util.ExecuteNoOutput(arrayList, "startInstall", "", "", true, null);
+					cmdList.Add("start /b PypxeForIPv6.exe --config dhcpsrvv6.ini");
+					Util.ExecuteNoOutput(cmdList, "startInstall", "", "", true, null);
 				}
 				else
 				{
-					arrayList.Add("dhcpsrv.exe -stop -remove");
-					arrayList.Add("ping 1.1.1.1 -n 1 -w 1000 > nul");
-					arrayList.Add("dhcpsrv.exe -install -start");
-					string text6 = Util.Execute(arrayList, "startInstall", autosend: true);
-					Util.WriteLog("Start dhcpsrv: " + text6);
+					cmdList.Add("dhcpsrv.exe -stop -remove");
+					cmdList.Add("ping 1.1.1.1 -n 1 -w 1000 > nul");
+					cmdList.Add("dhcpsrv.exe -install -start");
+					string output = Util.Execute(cmdList, "startInstall", autosend: true);
+					Util.WriteLog("Start dhcpsrv: " + output);
 				}
-				printlog(GlobalData.GetMessage(4026) + num2 + ". ");
+				printlog(GlobalData.GetMessage(4026) + httpPort + ". ");
 				printlog("[SYS]PROCESS_10_" + GlobalData.GetMessage(4016));
 				printlog("[SYS]SHOWPXETIP");
 				Thread.Sleep(5000);
-				num = 0;
-				// The trace is polled every 10 s. The prompt comes when num reaches 91, about 15
+				tries = 0;
+				// The trace is polled every 10 s. The prompt comes when tries reaches 91, about 15
 				// minutes. The first non-empty client IP found is kept for the progress text.
-				while (!checkPxeSuccess(isIpv))
+				while (!checkPxeSuccess(isIpv6))
 				{
-					Util.WriteLog(DateTime.Now.ToString() + " Check PXE " + (num + 1) + "/60 ");
-					if (!IsContinueWait(ref num, 90, GlobalData.GetMessage(4014), GlobalData.GetMessage(4015)))
+					Util.WriteLog(DateTime.Now.ToString() + " Check PXE " + (tries + 1) + "/60 ");
+					if (!IsContinueWait(ref tries, 90, GlobalData.GetMessage(4014), GlobalData.GetMessage(4015)))
 					{
 						return;
 					}
 					Thread.Sleep(10000);
-					num++;
-					if (text == "")
+					tries++;
+					if (clientIP == "")
 					{
-						text = readDhcpClientActiveIP(isIpv);
+						clientIP = readDhcpClientActiveIP(isIpv6);
 					}
 					printlog("[SYS]ACTIVE");
 				}
-				printlog("[SYS]PROCESS_20_" + GlobalData.GetMessage(4017) + text + ". ");
+				printlog("[SYS]PROCESS_20_" + GlobalData.GetMessage(4017) + clientIP + ". ");
 				Util.WriteLog("PXE success");
 				Util.WriteLog(DateTime.Now.ToString());
 				printlog("[SYS]HIDEPXETIP");
@@ -794,34 +761,34 @@ namespace InstallFSP
 				// The listener starts only after PXE success. The previous socket and thread are
 				// closed first so the bind to 514 can succeed.
 				syslogThread = new Thread(createSysLogThread);
-				syslogThread.Start(isIpv);
+				syslogThread.Start(isIpv6);
 				// Fixed four-minute wait before the first host-OS check.
 				Thread.Sleep(240000);
-				num = 0;
+				tries = 0;
 				// 25 s polls; the prompt comes after 75 polls, about 31 minutes.
 				while (!isEnterHostos)
 				{
-					if (!IsContinueWait(ref num, 74, GlobalData.GetMessage(4037), GlobalData.GetMessage(4038)))
+					if (!IsContinueWait(ref tries, 74, GlobalData.GetMessage(4037), GlobalData.GetMessage(4038)))
 					{
 						return;
 					}
 					Thread.Sleep(25000);
-					Util.WriteLog(DateTime.Now.ToString() + " Check enter hostos " + (num + 1) + "/50 ");
-					num++;
+					Util.WriteLog(DateTime.Now.ToString() + " Check enter hostos " + (tries + 1) + "/50 ");
+					tries++;
 					printlog("[SYS]ACTIVE");
 				}
 				printlog("[SYS]PROCESS_60_" + GlobalData.GetMessage(4019));
-				num = 0;
+				tries = 0;
 				// 25 s polls; the prompt comes after 51 polls, about 21 minutes.
 				while (!isInitServiceStarted)
 				{
-					if (!IsContinueWait(ref num, 50, GlobalData.GetMessage(4042), GlobalData.GetMessage(4038)))
+					if (!IsContinueWait(ref tries, 50, GlobalData.GetMessage(4042), GlobalData.GetMessage(4038)))
 					{
 						return;
 					}
 					Thread.Sleep(25000);
-					Util.WriteLog(DateTime.Now.ToString() + " Check cps-client " + (num + 1) + "/50 ");
-					num++;
+					Util.WriteLog(DateTime.Now.ToString() + " Check cps-client " + (tries + 1) + "/50 ");
+					tries++;
 					printlog("[SYS]ACTIVE");
 				}
 				printlog("[SYS]PROCESS_70_" + GlobalData.GetMessage(4021));
@@ -836,31 +803,31 @@ namespace InstallFSP
 						Thread.Sleep(30000);
 						printlog("[SYS]ACTIVE");
 					}
-					Util.GetWebUiIP(isIpv);
-					string webUiUrl = Util.GetWebUiUrl(isIpv);
-					string cpsUrl = Util.GetCpsUrl(isIpv);
+					Util.GetWebUiIP(isIpv6);
+					string webUiUrl = Util.GetWebUiUrl(isIpv6);
+					string cpsUrl = Util.GetCpsUrl(isIpv6);
 					Util.WriteLog("[test webui start]");
 					Util.WriteLog(DateTime.Now.ToString());
 					Util.WriteLog(webUiUrl);
 					Util.WriteLog(cpsUrl);
-					num = 0;
+					tries = 0;
 					// 30 s polls; the prompt comes after 51 polls. An exception anywhere in this
 					// try block is only logged, and the flow goes on to completion.
 					while (!isWebuiReady || !isCpsReady)
 					{
 						Thread.Sleep(30000);
-						Util.WriteLog(DateTime.Now.ToString() + " Check CPS and  WebUI " + (num + 1) + "/20 ");
-						num++;
+						Util.WriteLog(DateTime.Now.ToString() + " Check CPS and  WebUI " + (tries + 1) + "/20 ");
+						tries++;
 						printlog("[SYS]ACTIVE");
-						if (!IsContinueWait(ref num, 50, GlobalData.GetMessage(4043), GlobalData.GetMessage(4030)))
+						if (!IsContinueWait(ref tries, 50, GlobalData.GetMessage(4043), GlobalData.GetMessage(4030)))
 						{
 							return;
 						}
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					Util.WriteLog(ex2.Message);
+					Util.WriteLog(ex.Message);
 				}
 				Util.WriteLog("[test webui end]");
 				// Tells the syslog thread to leave its loop.
@@ -872,23 +839,23 @@ namespace InstallFSP
 					printlog("[SYS]TRANSHIPMENT");
 					Util.WriteLog("Wait Transhipment");
 					Util.WriteLog(DateTime.Now.ToString());
-					num = 0;
+					tries = 0;
 					while (!isDownloadFinish)
 					{
 						Thread.Sleep(10000);
-						Util.WriteLog(DateTime.Now.ToString() + " Check Transhipment " + (num + 1) + "/120 ");
-						num++;
-						if (!IsContinueWait(ref num, 120, GlobalData.GetMessage(4047)))
+						Util.WriteLog(DateTime.Now.ToString() + " Check Transhipment " + (tries + 1) + "/120 ");
+						tries++;
+						if (!IsContinueWait(ref tries, 120, GlobalData.GetMessage(4047)))
 						{
 							break;
 						}
 					}
 				}
-				markFinish(isIpv);
+				markFinish(isIpv6);
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				printlog(ex3.Message);
+				printlog(ex.Message);
 				printlog("[SYS]ERROR");
 			}
 		}
@@ -901,17 +868,17 @@ namespace InstallFSP
 				Util.WriteLog("Invalid dhcpsrv ip, update_server_ip_port skipped.");
 				return;
 			}
-			string text = "packageinstall update_server_ip_port \"" + srvIp + "\" \"" + portNum + "\"";
-			ArrayList arrayList = new ArrayList();
-			arrayList.Add("");
-			arrayList.Add(Util.GetDriver(Util.GetStartPath()));
-			arrayList.Add("cd \"" + Util.GetStartPath() + "\"");
-			arrayList.Add("");
-			arrayList.Add(text);
-			arrayList.Add("");
-			Util.WriteLog("start cmd: " + text);
+			string cmd = "packageinstall update_server_ip_port \"" + srvIp + "\" \"" + portNum + "\"";
+			ArrayList cmdList = new ArrayList();
+			cmdList.Add("");
+			cmdList.Add(Util.GetDriver(Util.GetStartPath()));
+			cmdList.Add("cd \"" + Util.GetStartPath() + "\"");
+			cmdList.Add("");
+			cmdList.Add(cmd);
+			cmdList.Add("");
+			Util.WriteLog("start cmd: " + cmd);
 			Util.WriteLog("Executing of update_server_ip_port. adding dhcpsrv ip=" + srvIp + ", http port=" + portNum + ", is_ipv6=" + is_ipv6);
-			Util.Execute(arrayList, "update_server_ip_port", true, null);
+			Util.Execute(cmdList, "update_server_ip_port", true, null);
 			Util.WriteLog("Executed of update_server_ip_port.");
 		}
 
@@ -923,17 +890,17 @@ namespace InstallFSP
 				Util.WriteLog("Invalid dhcpsrv ip, open_network_promiscuous skipped.");
 				return;
 			}
-			string text = "packageinstall open_network_promiscuous \"" + srvIp + "\"";
-			ArrayList arrayList = new ArrayList();
-			arrayList.Add("");
-			arrayList.Add(Util.GetDriver(Util.GetStartPath()));
-			arrayList.Add("cd \"" + Util.GetStartPath() + "\"");
-			arrayList.Add("");
-			arrayList.Add(text);
-			arrayList.Add("");
-			Util.WriteLog("start cmd: " + text);
+			string cmd = "packageinstall open_network_promiscuous \"" + srvIp + "\"";
+			ArrayList cmdList = new ArrayList();
+			cmdList.Add("");
+			cmdList.Add(Util.GetDriver(Util.GetStartPath()));
+			cmdList.Add("cd \"" + Util.GetStartPath() + "\"");
+			cmdList.Add("");
+			cmdList.Add(cmd);
+			cmdList.Add("");
+			Util.WriteLog("start cmd: " + cmd);
 			Util.WriteLog("Executing of open_network_promiscuous. using dhcpsrv ip=" + srvIp);
-			Util.Execute(arrayList, "open_network_promiscuous", true, null);
+			Util.Execute(cmdList, "open_network_promiscuous", true, null);
 			Util.WriteLog("Executed of open_network_promiscuous.");
 		}
 
@@ -965,45 +932,44 @@ namespace InstallFSP
 				MySocket.logsock = new Socket(addressFamily, SocketType.Dgram, ProtocolType.Udp);
 				MySocket.logsock.Bind(localEP);
 				Util.WriteLog("[Euler log start]");
-				IPEndPoint iPEndPoint = new IPEndPoint(address, 0);
-				EndPoint remoteEP = iPEndPoint;
-				bool flag = false;
+				EndPoint remoteEP = new IPEndPoint(address, 0);
+				bool anyReceived = false;
 				while (!isLogCollectFinish)
 				{
 					try
 					{
-						byte[] array = new byte[10240];
-						int bytesRead = MySocket.logsock.ReceiveFrom(array, ref remoteEP);
-						string @string = Encoding.ASCII.GetString(array, 0, bytesRead);
-						if (!flag)
+						byte[] buffer = new byte[10240];
+						int bytesRead = MySocket.logsock.ReceiveFrom(buffer, ref remoteEP);
+						string message = Encoding.ASCII.GetString(buffer, 0, bytesRead);
+						if (!anyReceived)
 						{
 							// The first datagram of any kind moves the bar to 25.
 							printlog("[SYS]PROCESS_25_" + GlobalData.GetMessage(4018));
-							flag = true;
+							anyReceived = true;
 						}
-						if (@string.IndexOf("Change stage to COPY_PKG") != -1)
+						if (message.IndexOf("Change stage to COPY_PKG") != -1)
 						{
 							printlog("[SYS]PROCESS_30_" + GlobalData.GetMessage(4031));
 						}
-						else if (@string.IndexOf("Change stage to OS_INSTALL") != -1)
+						else if (message.IndexOf("Change stage to OS_INSTALL") != -1)
 						{
 							printlog("[SYS]PROCESS_40_" + GlobalData.GetMessage(4032));
 						}
-						else if (@string.IndexOf("Change stage to FINISH") != -1)
+						else if (message.IndexOf("Change stage to FINISH") != -1)
 						{
 							printlog("[SYS]PROCESS_50_" + GlobalData.GetMessage(4033));
 						}
-						else if (@string.IndexOf("system reboot") != -1 || @string.IndexOf("Pxe state script exit") != -1)
+						else if (message.IndexOf("system reboot") != -1 || message.IndexOf("Pxe state script exit") != -1)
 						{
 							printlog("[SYS]PROCESS_55_" + GlobalData.GetMessage(4034));
 							Util.WriteLog("[Euler log end]");
 						}
-						else if (@string.IndexOf("deploy osconfig begin") != -1)
+						else if (message.IndexOf("deploy osconfig begin") != -1)
 						{
 							Util.WriteLog("[Host os log start]");
 							isEnterHostos = true;
 						}
-						else if (@string.IndexOf("init services start ok") != -1)
+						else if (message.IndexOf("init services start ok") != -1)
 						{
 							// Each later stage marker also sets every earlier flag. A lost earlier
 							// datagram then cannot leave StartInstall stuck in an earlier wait
@@ -1014,7 +980,7 @@ namespace InstallFSP
 							}
 							isInitServiceStarted = true;
 						}
-						else if (@string.IndexOf("check cps service ok") != -1)
+						else if (message.IndexOf("check cps service ok") != -1)
 						{
 							if (!isEnterHostos)
 							{
@@ -1026,7 +992,7 @@ namespace InstallFSP
 							}
 							isCpsReady = true;
 						}
-						else if (@string.IndexOf("check webUI service ok") != -1 || @string.IndexOf("swift service is not ready") != -1)
+						else if (message.IndexOf("check webUI service ok") != -1 || message.IndexOf("swift service is not ready") != -1)
 						{
 							if (!isEnterHostos)
 							{
@@ -1043,7 +1009,7 @@ namespace InstallFSP
 							isWebuiReady = true;
 							isLogCollectFinish = true;
 						}
-						Util.WriteLog(@string);
+						Util.WriteLog(message);
 					}
 					catch (Exception)
 					{
@@ -1066,42 +1032,41 @@ namespace InstallFSP
 				IPEndPoint localEP = new IPEndPoint(IPAddress.Any, 8895);
 				MySocket.downloadsock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 				MySocket.downloadsock.Bind(localEP);
-				IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Any, 0);
-				EndPoint remoteEP = iPEndPoint;
+				EndPoint remoteEP = new IPEndPoint(IPAddress.Any, 0);
 				Util.WriteLog("[transhipment thread start]");
 				while (!isDownloadFinish)
 				{
 					try
 					{
-						byte[] array = new byte[10240];
-						int bytesRead = MySocket.downloadsock.ReceiveFrom(array, ref remoteEP);
-						string @string = Encoding.ASCII.GetString(array, 0, bytesRead);
-						string[] array2 = @string.Split('\t');
-						if (array2.Length == 2)
+						byte[] buffer = new byte[10240];
+						int bytesRead = MySocket.downloadsock.ReceiveFrom(buffer, ref remoteEP);
+						string message = Encoding.ASCII.GetString(buffer, 0, bytesRead);
+						string[] fields = message.Split('\t');
+						if (fields.Length == 2)
 						{
 							// Maps the sender's percent onto the 85..100 part of the bar. Example:
 							// 40 gives 40*0.15+85 = 91. Convert.ToInt32 rounds halves to even, so
 							// 50 gives 92.5, which becomes 92. Only a sender value of 100 yields
 							// 100 and ends this loop.
-							int num = Convert.ToInt32(Convert.ToInt32(array2[0]) * 0.15 + 85.0);
-							string text = array2[1];
-							if (lastDownloadFile != text && text.Trim() != "")
+							int barValue = Convert.ToInt32(Convert.ToInt32(fields[0]) * 0.15 + 85.0);
+							string fileName = fields[1];
+							if (lastDownloadFile != fileName && fileName.Trim() != "")
 							{
 								if (isChangeProcess)
 								{
 									// Underscores in the file name become tabs so they survive
 									// timer1_Tick's split on '_'. The tick handler turns the tabs
 									// back into underscores.
-									printlog("[SYS]PROCESS_" + num + "_" + GlobalData.GetMessage(4048) + text.Replace("_", "\t"));
+									printlog("[SYS]PROCESS_" + barValue + "_" + GlobalData.GetMessage(4048) + fileName.Replace("_", "\t"));
 								}
 								else
 								{
-									printlog(GlobalData.GetMessage(4048) + text);
+									printlog(GlobalData.GetMessage(4048) + fileName);
 								}
-								lastDownloadFile = text;
-								Util.WriteLog("Transhipment " + text);
+								lastDownloadFile = fileName;
+								Util.WriteLog("Transhipment " + fileName);
 							}
-							if (num == 100)
+							if (barValue == 100)
 							{
 								isDownloadFinish = true;
 							}
@@ -1148,28 +1113,28 @@ namespace InstallFSP
 		/// </summary>
 		private void timer1_Tick(object sender, EventArgs e)
 		{
-			bool flag = false;
+			bool isIpv6 = false;
 			lock (logLock)
 			{
 				foreach (string item in logList)
 				{
 					if (item.StartsWith("[SYS]"))
 					{
-						flag = false;
+						isIpv6 = false;
 						if (GlobalData.ip_type_from_config == "ipv6")
 						{
-							flag = true;
+							isIpv6 = true;
 						}
 						if (item.StartsWith("[SYS]PROCESS"))
 						{
 							// Expected form is "[SYS]PROCESS_<percent>_<text>". Index 1 is the bar
 							// value and index 2 the text, so anything after a further '_' is
 							// dropped. A malformed entry is ignored by the catch.
-							string[] array = item.Split('_');
+							string[] fields = item.Split('_');
 							try
 							{
-								progressBar1.Value = Convert.ToInt32(array[1]);
-								add_to_output(array[2].Replace("\t", "_"));
+								progressBar1.Value = Convert.ToInt32(fields[1]);
+								add_to_output(fields[2].Replace("\t", "_"));
 							}
 							catch (Exception)
 							{
@@ -1177,15 +1142,15 @@ namespace InstallFSP
 						}
 						else if (item == "[SYS]ERROR")
 						{
-							nextFailCallback(flag);
+							nextFailCallback(isIpv6);
 						}
 						else if (item == "[SYS]TRANSHIPMENT")
 						{
-							startTranshipment(flag);
+							startTranshipment(isIpv6);
 						}
 						else if (item == "[SYS]INSTALL_OK")
 						{
-							nextSuccessCallback(flag);
+							nextSuccessCallback(isIpv6);
 						}
 						else if (item == "[SYS]ACTIVE")
 						{
@@ -1236,18 +1201,12 @@ namespace InstallFSP
 		private void add_to_output(string log)
 		{
 			currentlog = outputBox.Text;
-			currentlog = ((!(currentlog == "")) ? (currentlog + "\r\n\r\n" + log.Trim()) : log.Trim());
+			currentlog = (currentlog == "") ? log.Trim() : currentlog + "\r\n\r\n" + log.Trim();
 			outputBox.Text = currentlog;
 			outputBox.Visible = true;
 			outputBox.SelectionStart = outputBox.Text.Length;
 			outputBox.ScrollToCaret();
-			string text = outputBox.Text;
-			char[] separator = new char[1]
-			{
-				'\n'
-			};
-			string[] array = text.Split(separator);
-			if (array.Length > 11)
+			if (outputBox.Text.Split('\n').Length > 11)
 			{
 				outputBox.ScrollBars = ScrollBars.Both;
 			}
