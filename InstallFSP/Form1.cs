@@ -291,7 +291,7 @@ namespace InstallFSP
             // The empty first entry and the drive switch are required so that the later cd and
             // dhcpsrv.exe run inside the install folder.
             cmdList.Add("");
-            cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+            cmdList.Add(Util.GetDrive(Util.GetInstallPath()));
             cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
             cmdList.Add("TASKKILL /F /IM dhcpsrv.exe /T");
             cmdList.Add("TASKKILL /F /IM syslogd.exe /T");

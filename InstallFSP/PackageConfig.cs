@@ -166,7 +166,7 @@ namespace InstallFSP
             cmdLines.Add("");
             // Switch to the drive of the start path first, because cd alone does not change the
             // current drive.
-            cmdLines.Add(Util.GetDriver(Util.GetStartPath()));
+            cmdLines.Add(Util.GetDrive(Util.GetStartPath()));
             cmdLines.Add("cd \"" + Util.GetStartPath() + "\"");
             cmdLines.Add("");
             cmdLines.Add(config_cmd);

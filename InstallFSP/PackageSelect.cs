@@ -1144,11 +1144,11 @@ namespace InstallFSP
                     //newinstall extract files
                     Util.WriteLog("start packageinstall new_install");
                     // cd in cmd.exe does not switch the current drive, so the drive line from
-                    // Util.GetDriver comes first. printlog is the output sink, and a line naming
+                    // Util.GetDrive comes first. printlog is the output sink, and a line naming
                     // "packageinstall new_install" moves the bar to 30.
                     commands = new ArrayList();
                     commands.Add("");
-                    commands.Add(Util.GetDriver(Util.GetStartPath()));
+                    commands.Add(Util.GetDrive(Util.GetStartPath()));
                     commands.Add("cd \"" + Util.GetStartPath() + "\"");
                     commands.Add("");
 
@@ -1589,7 +1589,7 @@ namespace InstallFSP
             string reset_scene_conf_args = "packageinstall reset_scene_conf";
             ArrayList commands = new ArrayList();
             commands.Add("");
-            commands.Add(Util.GetDriver(Util.GetStartPath()));
+            commands.Add(Util.GetDrive(Util.GetStartPath()));
             commands.Add("cd \"" + Util.GetStartPath() + "\"");
             commands.Add("");
             commands.Add(reset_scene_conf_args);

@@ -290,7 +290,7 @@ namespace InstallFSP
                 string getipv4_cmd = "packageinstall get_internalbase " + GlobalData.ip_type_from_config;
                 ArrayList cmdList = new ArrayList();
                 cmdList.Add("");
-                cmdList.Add(GetDriver(Util.GetStartPath()));
+                cmdList.Add(GetDrive(Util.GetStartPath()));
                 cmdList.Add("cd \"" + Util.GetStartPath() + "\"");
                 cmdList.Add("");
                 cmdList.Add(getipv4_cmd);
@@ -954,7 +954,7 @@ namespace InstallFSP
             }
             ArrayList cmdList = new ArrayList();
             cmdList.Add("");
-            cmdList.Add(GetDriver(Util.GetInstallPath()));
+            cmdList.Add(GetDrive(Util.GetInstallPath()));
             cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
             cmdList.Add("netsh interface ipv6 add address \"" + adapter + "\" " + ipNew);
             string contents = Util.Execute(cmdList, "addIpv6Address", true, null);
@@ -1297,16 +1297,16 @@ namespace InstallFSP
             installPath = path;
         }
 
-        public static String GetDriver()
+        public static String GetDrive()
         {
-            return GetDriver(Application.StartupPath);
+            return GetDrive(Application.StartupPath);
         }
 
         /// <summary>
         /// 获取盘符
         /// </summary>
         /// <returns></returns>
-        public static String GetDriver(string path)
+        public static String GetDrive(string path)
         {
             // Returns the text up to and including the first ':', for example "D:". A path with no
             // ':' gives "".

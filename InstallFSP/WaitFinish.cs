@@ -144,7 +144,7 @@ namespace InstallFSP
 		{
 			ArrayList cmdList = new ArrayList();
 			cmdList.Add("");
-			cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+			cmdList.Add(Util.GetDrive(Util.GetInstallPath()));
 			cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
 			cmdList.Add("TASKKILL /F /IM dhcpsrv.exe /T");
 			cmdList.Add("TASKKILL /F /IM syslogd.exe /T");
@@ -699,7 +699,7 @@ namespace InstallFSP
 				}
 				ArrayList cmdList = new ArrayList();
 				cmdList.Add("");
-				cmdList.Add(Util.GetDriver(Util.GetInstallPath()));
+				cmdList.Add(Util.GetDrive(Util.GetInstallPath()));
 				cmdList.Add("cd \"" + Util.GetInstallPath() + "\"");
 				if (isIpv6)
 				{
@@ -871,7 +871,7 @@ namespace InstallFSP
 			string cmd = "packageinstall update_server_ip_port \"" + srvIp + "\" \"" + portNum + "\"";
 			ArrayList cmdList = new ArrayList();
 			cmdList.Add("");
-			cmdList.Add(Util.GetDriver(Util.GetStartPath()));
+			cmdList.Add(Util.GetDrive(Util.GetStartPath()));
 			cmdList.Add("cd \"" + Util.GetStartPath() + "\"");
 			cmdList.Add("");
 			cmdList.Add(cmd);
@@ -893,7 +893,7 @@ namespace InstallFSP
 			string cmd = "packageinstall open_network_promiscuous \"" + srvIp + "\"";
 			ArrayList cmdList = new ArrayList();
 			cmdList.Add("");
-			cmdList.Add(Util.GetDriver(Util.GetStartPath()));
+			cmdList.Add(Util.GetDrive(Util.GetStartPath()));
 			cmdList.Add("cd \"" + Util.GetStartPath() + "\"");
 			cmdList.Add("");
 			cmdList.Add(cmd);
