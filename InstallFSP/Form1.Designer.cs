@@ -81,7 +81,7 @@ namespace InstallFSP
             this.btnPrevious.TabIndex = 22;
             this.btnPrevious.Text = "上一步";
             this.btnPrevious.UseVisualStyleBackColor = false;
-            this.btnPrevious.Click += new System.EventHandler(this.btnPrevios_Click);
+            this.btnPrevious.Click += new System.EventHandler(this.btnPrevious_Click);
             // 
             // btnExit
             // 
@@ -94,7 +94,7 @@ namespace InstallFSP
             this.btnExit.TabIndex = 23;
             this.btnExit.Text = "退出";
             this.btnExit.UseVisualStyleBackColor = false;
-            this.btnExit.Click += new System.EventHandler(this.button6_Click);
+            this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
             // 
             // btnNext
             // 

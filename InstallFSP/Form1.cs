@@ -85,10 +85,10 @@ namespace InstallFSP
                         updateToolLanguage(strLanguage);
 
                         //confirm message 
-                        string strWariSec = Util.GetValue(autoInstallItems, "wait_second", "10");
+                        string strWaitSec = Util.GetValue(autoInstallItems, "wait_second", "10");
                         // A non-numeric wait_second throws here and aborts Form1_Load; zero or a
                         // negative value skips the confirmation and installs at once.
-                        int waitSec = Convert.ToInt32(strWariSec);
+                        int waitSec = Convert.ToInt32(strWaitSec);
                         if (waitSec > 0)
                         {
                             // The confirmation box closes itself after waitSec seconds; only
@@ -192,7 +192,7 @@ namespace InstallFSP
                 {
                     this.timer1.Enabled = false;
                     Thread thrd;
-                    thrd = new Thread(new ThreadStart(CloseFromWhenFinish));
+                    thrd = new Thread(new ThreadStart(CloseFormWhenFinish));
                     thrd.Start();
                 }
             }
@@ -201,7 +201,7 @@ namespace InstallFSP
                 Util.WriteLog(exc.Message);
                 // Any failure during auto-install brings up the exit confirmation instead of
                 // retrying.
-                button6_Click(null,null);
+                btnExit_Click(null,null);
             }
         }
 
@@ -251,17 +251,17 @@ namespace InstallFSP
         }
 
 
-        private void CloseFromWhenFinish()
+        private void CloseFormWhenFinish()
         {
             try
             {
                 // Polls 540 times at 10 s each, giving at most 90 minutes after the first 60 s
                 // delay, then exits even if installation has not finished.
-                int iTotalFreePage = 540;
-                int curFreePageCount = 0;
+                int totalPolls = 540;
+                int polls = 0;
                 System.Threading.Thread.Sleep(60000);
                 Util.WriteLog("Start Wait Auto Install Finish");
-                for (; curFreePageCount < iTotalFreePage; curFreePageCount++)
+                for (; polls < totalPolls; polls++)
                 {
                     if (this.waitFinish1.IsFinish())
                     {
@@ -306,7 +306,7 @@ namespace InstallFSP
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void button6_Click(object sender, EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             string title = GlobalData.GetMessage(1049);
             string msg = GlobalData.GetMessage(1048);
@@ -324,7 +324,7 @@ namespace InstallFSP
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnPrevios_Click(object sender, EventArgs e)
+        private void btnPrevious_Click(object sender, EventArgs e)
         {
             if (this.setupCount > 0)
             {

@@ -115,7 +115,7 @@ namespace InstallFSP
             this.txtHostosPatch.Name = "txtHostosPatch";
             this.txtHostosPatch.Size = new System.Drawing.Size(257, 21);
             this.txtHostosPatch.TabIndex = 32;
-            this.txtHostosPatch.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.txtHostosPatch.TextChanged += new System.EventHandler(this.txtHostosPatch_TextChanged);
             // 
             // labHostosPatch
             // 
@@ -125,7 +125,7 @@ namespace InstallFSP
             this.labHostosPatch.Size = new System.Drawing.Size(149, 12);
             this.labHostosPatch.TabIndex = 34;
             this.labHostosPatch.Text = "选择HostOS补丁包（可选）";
-            this.labHostosPatch.Click += new System.EventHandler(this.label1_Click);
+            this.labHostosPatch.Click += new System.EventHandler(this.labHostosPatch_Click);
             // 
             // btnHostosPatchSelectFile
             // 
@@ -138,7 +138,7 @@ namespace InstallFSP
             this.btnHostosPatchSelectFile.TabIndex = 33;
             this.btnHostosPatchSelectFile.Text = "...";
             this.btnHostosPatchSelectFile.UseVisualStyleBackColor = false;
-            this.btnHostosPatchSelectFile.Click += new System.EventHandler(this.styleButton1_Click);
+            this.btnHostosPatchSelectFile.Click += new System.EventHandler(this.btnHostosPatchSelectFile_Click);
             // 
             // txtHostosPkg
             // 
@@ -146,7 +146,7 @@ namespace InstallFSP
             this.txtHostosPkg.Name = "txtHostosPkg";
             this.txtHostosPkg.Size = new System.Drawing.Size(257, 21);
             this.txtHostosPkg.TabIndex = 29;
-            this.txtHostosPkg.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+            this.txtHostosPkg.TextChanged += new System.EventHandler(this.txtHostosPkg_TextChanged);
             // 
             // labHostosPkg
             // 
@@ -156,7 +156,7 @@ namespace InstallFSP
             this.labHostosPkg.Size = new System.Drawing.Size(101, 12);
             this.labHostosPkg.TabIndex = 31;
             this.labHostosPkg.Text = "选择HostOS安装包";
-            this.labHostosPkg.Click += new System.EventHandler(this.label2_Click);
+            this.labHostosPkg.Click += new System.EventHandler(this.labHostosPkg_Click);
             // 
             // btnHostosPkgSelectFile
             // 
@@ -169,7 +169,7 @@ namespace InstallFSP
             this.btnHostosPkgSelectFile.TabIndex = 30;
             this.btnHostosPkgSelectFile.Text = "...";
             this.btnHostosPkgSelectFile.UseVisualStyleBackColor = false;
-            this.btnHostosPkgSelectFile.Click += new System.EventHandler(this.styleButton2_Click);
+            this.btnHostosPkgSelectFile.Click += new System.EventHandler(this.btnHostosPkgSelectFile_Click);
             // 
             // txtAdapter
             // 

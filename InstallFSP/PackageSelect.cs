@@ -1611,17 +1611,17 @@ namespace InstallFSP
 
         }
 
-        private void label2_Click(object sender, EventArgs e)
+        private void labHostosPkg_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void txtHostosPkg_TextChanged(object sender, EventArgs e)
         {
 
         }
 
-        private void styleButton1_Click(object sender, EventArgs e)
+        private void btnHostosPatchSelectFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
             fileDialog.Filter = "tar files(*.tar.gz)|*.tar.gz";
@@ -1633,17 +1633,17 @@ namespace InstallFSP
             }
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txtHostosPatch_TextChanged(object sender, EventArgs e)
         {
 
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void labHostosPatch_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void styleButton2_Click(object sender, EventArgs e)
+        private void btnHostosPkgSelectFile_Click(object sender, EventArgs e)
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
             fileDialog.Filter = "tar files(*.tar.gz)|*.tar.gz";
