@@ -42,7 +42,7 @@ namespace InstallFSP
         private Color titleColor = System.Drawing.Color.FromArgb(0xFF, 0xFF, 0xFF);
         private Font titleFont = new Font("Arial", 10.0F, FontStyle.Bold);//字体  
 
-        Font galvorioFont = new Font("Arial", 9.0F, FontStyle.Regular);
+        Font copyrightFont = new Font("Arial", 9.0F, FontStyle.Regular);
 
         private Color titleBackColor = System.Drawing.Color.FromArgb(42, 96, 142);//caption背景部分
 
@@ -165,30 +165,28 @@ namespace InstallFSP
         /// <param name="e"></param>
         protected override void OnPaint(PaintEventArgs e)
         {
-            SolidBrush brushTransparent = null;
+            SolidBrush brush = null;
 
             //用TransparentColor全填充背景.
             Bitmap image = new Bitmap(this.Width, this.Height);
             Graphics g = Graphics.FromImage(image);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighSpeed;
-            brushTransparent = new SolidBrush(transparentColor);
+            brush = new SolidBrush(transparentColor);
             // The whole bitmap starts out in transparentColor, so any corner pixel still in that
             // colour after drawing marks a spot outside the window shape. A drawn pixel of exactly
             // that colour in a corner would be cut away too.
-            g.FillRectangle(brushTransparent, 0, 0, this.Width, this.Height);
-            brushTransparent.Dispose();
-            brushTransparent = null;
+            g.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            brush.Dispose();
+            brush = null;
 
 
             //边框
             GraphicsPath rOutline, rOutline2;
             Rectangle rC = new Rectangle(0, 0, 20, 20);
             Rectangle rCOut = new Rectangle(this.Width - 20 - 1, 0, 20, 20);
-            SizeF titleSize = new SizeF();
-            titleSize = g.MeasureString(this.Text.ToString(), TitleFont);
+            SizeF titleSize = g.MeasureString(this.Text, TitleFont);
 
             //标题栏
-            Rectangle rTitle = new Rectangle();
             Size sizeTitle = new Size();
             sizeTitle.Width = this.Width;
             // With windowTitleSize 50 and padding 3, the title band is 56 px high.
@@ -198,7 +196,7 @@ namespace InstallFSP
             sizeBody.Height = this.Height - sizeTitle.Height;
 
 
-            rTitle = new Rectangle(0, 0, sizeTitle.Width, sizeTitle.Height);
+            Rectangle rTitle = new Rectangle(0, 0, sizeTitle.Width, sizeTitle.Height);
             rectBody = new Rectangle(0, sizeTitle.Height, sizeBody.Width, sizeBody.Height);
 
             rOutline = new System.Drawing.Drawing2D.GraphicsPath();
@@ -212,15 +210,15 @@ namespace InstallFSP
             clientPath.AddPath(rOutline, true);
             clientPath.Flatten();
 
-            brushTransparent = new SolidBrush(titleBackColor);
-            g.FillPath(brushTransparent, clientPath);
-            brushTransparent.Dispose();
-            brushTransparent = null;
+            brush = new SolidBrush(titleBackColor);
+            g.FillPath(brush, clientPath);
+            brush.Dispose();
+            brush = null;
             clientPath.Dispose();
             rOutline.Dispose();
 
             //标题
-            brushTransparent = new SolidBrush(TitleColor);
+            brush = new SolidBrush(TitleColor);
             StringFormat sharedTitleStringFormat = new StringFormat();
             sharedTitleStringFormat.Alignment = System.Drawing.StringAlignment.Near;
             sharedTitleStringFormat.FormatFlags = System.Drawing.StringFormatFlags.NoWrap;
@@ -238,7 +236,7 @@ namespace InstallFSP
             this.rectTitleArea.Width -= 50;
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            g.DrawString(this.Text, TitleFont, brushTransparent, rectTitleArea, sharedTitleStringFormat);
+            g.DrawString(this.Text, TitleFont, brush, rectTitleArea, sharedTitleStringFormat);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
             // After the text is drawn, the same rectangle becomes the drag zone: the full width
             // and the top 53 px. It stays empty until the first paint, so no drag can start before
@@ -248,14 +246,14 @@ namespace InstallFSP
             rectTitleArea.Width = this.Width;
             sharedTitleStringFormat.Dispose();
             sharedTitleStringFormat = null;
-            brushTransparent.Dispose();
-            brushTransparent = null;
+            brush.Dispose();
+            brush = null;
 
             //窗口内部
-            brushTransparent = new SolidBrush(Color.White);
-            g.FillRectangle(brushTransparent, rectBody);
-            brushTransparent.Dispose();
-            brushTransparent = null;
+            brush = new SolidBrush(Color.White);
+            g.FillRectangle(brush, rectBody);
+            brush.Dispose();
+            brush = null;
 
             //分隔线
             if (showLine)
@@ -269,38 +267,38 @@ namespace InstallFSP
             }
 
             //底部区域
-            brushTransparent = new SolidBrush(Color.FromArgb(239, 248, 247));
-            g.FillRectangle(brushTransparent, new Rectangle(0, this.Height - windowTitleSize - 20, this.Width, this.Height));
+            brush = new SolidBrush(Color.FromArgb(239, 248, 247));
+            g.FillRectangle(brush, new Rectangle(0, this.Height - windowTitleSize - 20, this.Width, this.Height));
             // -1 means no notice, 0 means English and 1 means Chinese.
             if (copyRightType != -1)
             {
                 //版权信息
-                brushTransparent.Dispose();
-                brushTransparent = new SolidBrush(Color.FromArgb(192, 192, 192));
+                brush.Dispose();
+                brush = new SolidBrush(Color.FromArgb(192, 192, 192));
                 if (copyRightType == 0)
                 {
-                    g.DrawString("Copyright © Northwind Corporation  2019.  All rights reserved.", galvorioFont, brushTransparent, 35, this.Height - windowTitleSize + 5);
+                    g.DrawString("Copyright © Northwind Corporation  2019.  All rights reserved.", copyrightFont, brush, 35, this.Height - windowTitleSize + 5);
                 }
                 else
                 {
-                    g.DrawString("版权所有 © 北风集团 2019. 保留一切权利", galvorioFont, brushTransparent, 35, this.Height - windowTitleSize + 5);
+                    g.DrawString("版权所有 © 北风集团 2019. 保留一切权利", copyrightFont, brush, 35, this.Height - windowTitleSize + 5);
                 }
             }
-            brushTransparent.Dispose();
+            brush.Dispose();
 
                 // The outline is drawn after all fills so that it stays on top of them.
-                Pen transParentPen = new Pen(OutlineColor, OutlineSize);
+                Pen outlinePen = new Pen(OutlineColor, OutlineSize);
 
 
-            g.DrawArc(transParentPen, rC, 180, 90);
-            g.DrawArc(transParentPen, rCOut, 270, 90);
-            g.DrawLine(transParentPen, edgeRadius, 0, this.Width - edgeRadius, 0);
+            g.DrawArc(outlinePen, rC, 180, 90);
+            g.DrawArc(outlinePen, rCOut, 270, 90);
+            g.DrawLine(outlinePen, edgeRadius, 0, this.Width - edgeRadius, 0);
 
-            g.DrawLine(transParentPen, 0, edgeRadius, 0, this.Height);
-            g.DrawLine(transParentPen, this.Width - 1, edgeRadius, this.Width - 1, this.Height);
-            g.DrawLine(transParentPen, 0, this.Height - 1, this.Width, this.Height - 1);
-            transParentPen.Dispose();
-            transParentPen = null;
+            g.DrawLine(outlinePen, 0, edgeRadius, 0, this.Height);
+            g.DrawLine(outlinePen, this.Width - 1, edgeRadius, this.Width - 1, this.Height);
+            g.DrawLine(outlinePen, 0, this.Height - 1, this.Width, this.Height - 1);
+            outlinePen.Dispose();
+            outlinePen = null;
 
             //设置透明区域
             if (this.Region != null)
@@ -398,7 +396,7 @@ namespace InstallFSP
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            Point mousePostion = System.Windows.Forms.Control.MousePosition;
+            Point cursorPosition = System.Windows.Forms.Control.MousePosition;
 
             if (this.mouseDown)
             {
@@ -407,12 +405,12 @@ namespace InstallFSP
                 if (mouseInTitleArea || this.windowMoving)
                 {
                     //窗口容许范围移动，即左移出窗口，然后重新移入窗口能拖动窗口.
-                    int x = mousePostion.X - this.mousePosition.X + this.Location.X;
-                    int y = mousePostion.Y - this.mousePosition.Y + this.Location.Y;
+                    int x = cursorPosition.X - this.mousePosition.X + this.Location.X;
+                    int y = cursorPosition.Y - this.mousePosition.Y + this.Location.Y;
                     Location = new System.Drawing.Point(x, y);
                     // The stored position is updated after each step, so every move applies only
                     // the change since the last event.
-                    this.mousePosition = mousePostion;
+                    this.mousePosition = cursorPosition;
                     this.windowMoving = true;
                 }
             }
