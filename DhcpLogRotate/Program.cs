@@ -20,7 +20,7 @@ namespace DhcpLogRotate
 
             string currentdir = Application.StartupPath;
             int eCycle = 2;
-            int scacle = 100; //取值范围
+            int copyLimit = 100; //取值范围
             string dir_path = Path.Combine(currentdir, "DhcpLogRotate");
             string file_path = Path.Combine(currentdir, "dhcptrc.bak");
             if (!File.Exists(dir_path))
@@ -49,7 +49,7 @@ namespace DhcpLogRotate
                             int num = int.Parse(f_info.FullName.Substring(start_ps + 1));
                             // Copies numbered 100 or more are deleted rather than shifted, so at
                             // most .1 to .100 remain after the new copy is added.
-                            if (num >= scacle)
+                            if (num >= copyLimit)
                             {
                                 File.Delete(f_info.FullName);
                                 continue;
@@ -61,10 +61,10 @@ namespace DhcpLogRotate
 
                             File.Move(f_info.FullName, newpath);
                         }
-                        string _path = Path.Combine(dir_path, "dhcptrc.bak.1");
+                        string firstCopyPath = Path.Combine(dir_path, "dhcptrc.bak.1");
                         // Copy first and delete only after the copy succeeds. Overwrite is allowed
                         // because .1 has just been moved to .2.
-                        File.Copy(file_path, _path, true);
+                        File.Copy(file_path, firstCopyPath, true);
                         File.Delete(file_path);
                     }
                     catch (Exception ex)

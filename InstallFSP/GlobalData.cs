@@ -156,7 +156,7 @@ namespace InstallFSP
 
         /// <summary>
         /// Returns the interface text for a code in the language set by useEnglish. Codes are
-        /// grouped by hundreds-of-thousands ranges that follow the wizard's screens: 1xxx for
+        /// grouped by thousands ranges that follow the wizard's screens: 1xxx for
         /// package selection, 2xxx for system and network configuration, 4xxx for install progress
         /// and errors, and 5xxx for board power, PXE and prompts. Any code not listed returns an
         /// empty string, not null or an exception, so a mistyped code shows up as a blank label.

@@ -219,9 +219,9 @@ namespace InstallFSP
             string[] allLine = cmdResult.Split('\n');
             HostInfo currentHost = null;
 
-            for (int num = 0; num < allLine.Length; num++)
+            for (int i = 0; i < allLine.Length; i++)
             {
-                string line = allLine[num];
+                string line = allLine[i];
                 if (line.Trim() == "")
                 {
                     continue;
@@ -236,12 +236,12 @@ namespace InstallFSP
 
                 if (lineElements.Length >= 2)
                 {
-                    string flag = lineElements[1].Trim();
-                    if (flag != "")
+                    string id = lineElements[1].Trim();
+                    if (id != "")
                     {
                         // Skips the header row; data rows need at least six columns, or indexing
                         // throws.
-                        if (flag != "id")
+                        if (id != "id")
                         {
                             if (currentHost != null) 
                             {
@@ -283,9 +283,9 @@ namespace InstallFSP
             string currentIP = "";
             string currentMac = "";
             HostInfo host = null;
-            for (int num = 0; num < allLine.Length; num++)
+            for (int i = 0; i < allLine.Length; i++)
             {
-                string line = allLine[num];
+                string line = allLine[i];
                 int begin = line.IndexOf("spawn ssh fsp@");
                 if (begin != -1)
                 {

@@ -471,8 +471,8 @@ namespace InstallFSP
             if (!correctIP || !correctMask)
             {
                 // Offers a suggested address in the message. The user may still go on without it.
-                string correctIP_ = Util.GetCorrectIP(isIpv6.Checked);
-                string ipErrMsg = string.Format(GlobalData.GetMessage(2048), correctIP_);
+                string suggestedIP = Util.GetCorrectIP(isIpv6.Checked);
+                string ipErrMsg = string.Format(GlobalData.GetMessage(2048), suggestedIP);
                 if (!correctIP && !correctMask)
                 {
                     errorMsg = string.Format(GlobalData.GetMessage(2046), (ipErrMsg + "\n" + GlobalData.GetMessage(2049)));
@@ -610,8 +610,8 @@ namespace InstallFSP
             catch (Exception e)
             {
                 Util.WriteLog("Exception message:" + e.Message);
-                string _error = Util.transformMessage(e.Message);
-                FlatBox.Show(_error, GlobalData.GetMessage(2017));
+                string message = Util.transformMessage(e.Message);
+                FlatBox.Show(message, GlobalData.GetMessage(2017));
             }
         }
 

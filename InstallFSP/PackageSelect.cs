@@ -480,10 +480,10 @@ namespace InstallFSP
                         return GlobalData.GetMessage(1003);
                     }
                     DirectoryInfo backupDataFile = new DirectoryInfo(txtBackupFolder.Text);
-                    FileSystemInfo[] filesInDir1 = backupDataFile.GetFileSystemInfos();
+                    FileSystemInfo[] filesInDir = backupDataFile.GetFileSystemInfos();
                     int fileCnt = 0;
                     HashSet<string> backupPackageSet = new HashSet<string>();
-                    foreach (FileSystemInfo fileSys in filesInDir1)
+                    foreach (FileSystemInfo fileSys in filesInDir)
                     {
                         if (fileSys.Name.EndsWith(".tar.gz"))
                         {
@@ -659,13 +659,11 @@ namespace InstallFSP
             {
                 if (radNewInstall.Checked)
                 {
-                    FileInfo tarFile = new FileInfo(txtPackage.Text);
-                    selectFileName = tarFile;
+                    selectFileName = new FileInfo(txtPackage.Text);
 
                     if (txtPatch.Text.Trim() != "")
                     {
-                        FileInfo patchFile = new FileInfo(txtPatch.Text);
-                        selectPatchFileName = patchFile;
+                        selectPatchFileName = new FileInfo(txtPatch.Text);
                         // On a new install the patch flag follows the patch field; for a reinstall
                         // it comes from hasInstall instead.
                         GlobalData.fspPatchFlag = true;
@@ -678,9 +676,7 @@ namespace InstallFSP
 
                     if (txtSigma.Text.Trim() != "")
                     {
-                        string sigmaFileName = txtSigma.Text.Trim();
-                        FileInfo sigmaFile = new FileInfo(sigmaFileName);
-                        selectSigmaFileName = sigmaFile;
+                        selectSigmaFileName = new FileInfo(txtSigma.Text.Trim());
                     }
                     else
                     {
@@ -689,8 +685,7 @@ namespace InstallFSP
 
                     if (txtUltrapath.Text.Trim() != "")
                     {
-                        FileInfo ultrapathFile = new FileInfo(txtUltrapath.Text);
-                        selectUltraPathFileName = ultrapathFile;
+                        selectUltraPathFileName = new FileInfo(txtUltrapath.Text);
                     }
                     else
                     {
@@ -699,8 +694,7 @@ namespace InstallFSP
 
                     if (txtFusionManager.Text.Trim() != "")
                     {
-                        FileInfo fmFile = new FileInfo(txtFusionManager.Text);
-                        selectFMFileName = fmFile;
+                        selectFMFileName = new FileInfo(txtFusionManager.Text);
                     }
                     else
                     {
@@ -709,8 +703,7 @@ namespace InstallFSP
 
                     if (txtHostname.Text.Trim() != "")
                     {
-                        FileInfo hostnameFile = new FileInfo(txtHostname.Text);
-                        selectHostnameFileName = hostnameFile;
+                        selectHostnameFileName = new FileInfo(txtHostname.Text);
                     }
                     else
                     {
@@ -719,8 +712,7 @@ namespace InstallFSP
 
                     if (txtBackupFolder.Text.Trim() != "")
                     {
-                        DirectoryInfo backFolder = new DirectoryInfo(txtBackupFolder.Text);
-                        selectBackupDirName = backFolder;
+                        selectBackupDirName = new DirectoryInfo(txtBackupFolder.Text);
                     }
                     else
                     {
@@ -729,8 +721,7 @@ namespace InstallFSP
 
                     if (txtAdapter.Text.Trim() != "")
                     {
-                        FileInfo adapterFile = new FileInfo(txtAdapter.Text);
-                        selectAdapterName = adapterFile;
+                        selectAdapterName = new FileInfo(txtAdapter.Text);
                     }
                     else
                     {
@@ -770,36 +761,36 @@ namespace InstallFSP
         /// </summary>
         public override void CollectConfigData()
         {
-            string key1 = "windows";
-            string key2 = "packages";
+            string windowsSection = "windows";
+            string packagesSection = "packages";
             if (this.radChinese.Checked)
             {
-                Util.SetSysConfigData(key1, "language", "Chinese");
+                Util.SetSysConfigData(windowsSection, "language", "Chinese");
             }
             else
             {
-                Util.SetSysConfigData(key1, "language", "English");
+                Util.SetSysConfigData(windowsSection, "language", "English");
             }
             if (radNewInstall.Checked)
             {
-                Util.SetSysConfigData(key2, "install_type", "new");
+                Util.SetSysConfigData(packagesSection, "install_type", "new");
             }
             else
             {
-                Util.SetSysConfigData(key2, "install_type", "reinstall");
+                Util.SetSysConfigData(packagesSection, "install_type", "reinstall");
             }
-            Util.SetSysConfigData(key2, "fs_openstack_pkg_path", txtPackage.Text);
-            Util.SetSysConfigData(key2, "fs_openstack_patch_pkg_path", txtPatch.Text);
-            Util.SetSysConfigData(key2, "fs_hostos_pkg_path", txtHostosPkg.Text);
-            Util.SetSysConfigData(key2, "fs_hostos_patch_pkg_path", txtHostosPatch.Text);
-            Util.SetSysConfigData(key2, "ultrapath_pkg_path", txtUltrapath.Text);
-            Util.SetSysConfigData(key2, "mellanox_driver_pkg_path", txtSigma.Text);
-            Util.SetSysConfigData(key2, "fs_om_pkg_path", txtFusionManager.Text);
-            Util.SetSysConfigData(key2, "hostname", txtHostname.Text);
-            Util.SetSysConfigData(key2, "fs_openstack_backup_folder", txtBackupFolder.Text);
-            Util.SetSysConfigData(key2, "mellanox_adapter_pkg_path", txtAdapter.Text);
-            Util.SetSysConfigData(key1, "auto_install", autoInstall);
-            Util.SetSysConfigData(key1, "wait_second", waitSecond);
+            Util.SetSysConfigData(packagesSection, "fs_openstack_pkg_path", txtPackage.Text);
+            Util.SetSysConfigData(packagesSection, "fs_openstack_patch_pkg_path", txtPatch.Text);
+            Util.SetSysConfigData(packagesSection, "fs_hostos_pkg_path", txtHostosPkg.Text);
+            Util.SetSysConfigData(packagesSection, "fs_hostos_patch_pkg_path", txtHostosPatch.Text);
+            Util.SetSysConfigData(packagesSection, "ultrapath_pkg_path", txtUltrapath.Text);
+            Util.SetSysConfigData(packagesSection, "mellanox_driver_pkg_path", txtSigma.Text);
+            Util.SetSysConfigData(packagesSection, "fs_om_pkg_path", txtFusionManager.Text);
+            Util.SetSysConfigData(packagesSection, "hostname", txtHostname.Text);
+            Util.SetSysConfigData(packagesSection, "fs_openstack_backup_folder", txtBackupFolder.Text);
+            Util.SetSysConfigData(packagesSection, "mellanox_adapter_pkg_path", txtAdapter.Text);
+            Util.SetSysConfigData(windowsSection, "auto_install", autoInstall);
+            Util.SetSysConfigData(windowsSection, "wait_second", waitSecond);
         }
 
 
@@ -988,7 +979,7 @@ namespace InstallFSP
             {
                 WindowsIdentity current = WindowsIdentity.GetCurrent();
                 WindowsPrincipal windowsPrincipal = new WindowsPrincipal(current);
-                Util.WriteLog("当前用户权限：" + windowsPrincipal.Identity.Name.ToString());
+                Util.WriteLog("当前用户权限：" + windowsPrincipal.Identity.Name);
                 Util.WriteLog("管理员权限用户：" + WindowsBuiltInRole.Administrator.ToString());
                 return windowsPrincipal.IsInRole(WindowsBuiltInRole.Administrator);
             }
@@ -1393,7 +1384,7 @@ namespace InstallFSP
             FolderBrowserDialog folderDialog = new FolderBrowserDialog();                      //放在控件附近不能实现对应功能
             if (folderDialog.ShowDialog() == DialogResult.OK)
             {
-                txtBackupFolder.Text = folderDialog.SelectedPath.ToString();
+                txtBackupFolder.Text = folderDialog.SelectedPath;
             }
         }
 

@@ -503,7 +503,7 @@ namespace InstallFSP
             int len = ipParts.Length;
             // The last group is read as hex for IPv6. An empty dhcpip (GetNewIP found nothing)
             // makes this conversion throw.
-            int ipv4end = Convert.ToInt32(ipParts[len - 1], convert_num_flag);
+            int lastPart = Convert.ToInt32(ipParts[len - 1], convert_num_flag);
             string newip;
             int retryNum = 0;
             do
@@ -512,26 +512,26 @@ namespace InstallFSP
                 if (isIpv6)
                 {
                     // For IPv6 the counter runs f00..fff and wraps from fff back to f01.
-                    if (ipv4end >= Convert.ToInt32("fff", 16))
+                    if (lastPart >= Convert.ToInt32("fff", 16))
                     {
-                        ipv4end = Convert.ToInt32("f01", 16);
+                        lastPart = Convert.ToInt32("f01", 16);
                     }
                     else
                     {
-                        ipv4end++;
+                        lastPart++;
                     }
                 }
                 else
                 {
                     // For IPv4 the value wraps from 254 back to 1, so 0 and 255 are produced only
                     // if the starting number was already outside that range.
-                    if (ipv4end > 253)
+                    if (lastPart > 253)
                     {
-                        ipv4end = 1;
+                        lastPart = 1;
                     }
                     else
                     {
-                        ipv4end++;
+                        lastPart++;
                     }
                 }
 
@@ -540,7 +540,7 @@ namespace InstallFSP
                 {
                     newip += ipParts[j] + split_flag;
                 }
-                newip += ipv4end.ToString(num_flag);
+                newip += lastPart.ToString(num_flag);
                 retryNum++;
                 // This caps the search so the loop ends even when every candidate is already in
                 // use on this host.
@@ -1419,21 +1419,21 @@ namespace InstallFSP
             string conPath = null;
             string lineIps;
             string floatIp = "";
-            bool EofSign = false;
+            bool keywordSeen = false;
             conPath = base_path + "\\softwares\\sysconf\\netpolicy.json";
             StreamReader file = new StreamReader(conPath, Encoding.GetEncoding("gb2312"));
             while ((lineIps = file.ReadLine()) != null)
             {
                 if (lineIps.IndexOf(keyword) != -1)
                 {
-                    EofSign = true;
+                    keywordSeen = true;
                 }
-                if (EofSign)
+                if (keywordSeen)
                 {
                     if (lineIps.IndexOf("floatingip") != -1)
                     {
                         floatIp = Regex.Replace(lineIps, @"\D+", "");
-                        EofSign = false;
+                        keywordSeen = false;
                         break;
                     }
                 }
@@ -1498,31 +1498,31 @@ namespace InstallFSP
                 if (ipPartsLen >= 4)
                 {
                     ip = "";
-                    string operatorIP8 = ipParts[ipPartsLen - 2];
-                    string operatorIP9 = ipParts[ipPartsLen - 1];
+                    string nextToLastPart = ipParts[ipPartsLen - 2];
+                    string lastPart = ipParts[ipPartsLen - 1];
                     if (isIpv6)
                     {
                         // The floating value is decimal and is added to a hex group. For example,
                         // 0x800 plus 42 gives "82a".
                         int sum = Convert.ToInt32(ipParts[ipPartsLen - 1], 16) + Convert.ToInt32(floatingIp);
-                        operatorIP9 = sum.ToString("x");
+                        lastPart = sum.ToString("x");
                     }
                     else
                     {
                         // Integer division by 256 is the carry out of the last octet. A third
                         // octet above 255 is not wrapped.
-                        int op8 = Convert.ToInt32(ipParts[ipPartsLen - 2]) +
+                        int nextToLast = Convert.ToInt32(ipParts[ipPartsLen - 2]) +
                                   (Convert.ToInt32(ipParts[ipPartsLen - 1]) + Convert.ToInt32(floatingIp)) / 256;
-                        operatorIP8 = op8.ToString();
-                        int op9 = (Convert.ToInt32(ipParts[ipPartsLen - 1]) + Convert.ToInt32(floatingIp)) % 256;
-                        operatorIP9 = op9.ToString();
+                        nextToLastPart = nextToLast.ToString();
+                        int last = (Convert.ToInt32(ipParts[ipPartsLen - 1]) + Convert.ToInt32(floatingIp)) % 256;
+                        lastPart = last.ToString();
                     }
 
                     for (int i = 0; i < ipPartsLen - 2; i++)
                     {
                         ip = ip + ipParts[i] + split_flag;
                     }
-                    ip = ip + operatorIP8 + split_flag + operatorIP9;
+                    ip = ip + nextToLastPart + split_flag + lastPart;
                 }
             }
             return ip;
